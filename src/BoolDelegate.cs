@@ -1,0 +1,4 @@
+/// <summary>
+/// 返回布尔
+/// </summary>
+public delegate bool BoolDelegate();

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback that receives a single Config and returns nothing.
+/// </summary>
+public delegate void ConfigDalegate(Config config);
