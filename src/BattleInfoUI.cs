@@ -305,9 +305,9 @@ public class BattleInfoUI : UIBase {
     /// 注册资源
     /// </summary>
     private void RegisterPools() {
-        // Relies on the InfoType values from PlayerLifeBar up to End being contiguous and each
+        // Relies on the InfoType values from PlayerLifeBar up to MaxCount being contiguous and each
         // having a path in GetInfoResName.
-        for (InfoType type = InfoType.PlayerLifeBar; type < InfoType.End; type++) {
+        for (InfoType type = InfoType.PlayerLifeBar; type < InfoType.MaxCount; type++) {
             string name = GetInfoResName(type);
             PoolManager.AddEntry(name, ResourceManager.LoadPrefabSync(name) as GameObject, 5, 100);
         }
@@ -317,7 +317,7 @@ public class BattleInfoUI : UIBase {
     /// 卸载资源
     /// </summary>
     private void UnregisterPools() {
-        for (InfoType type = InfoType.PlayerLifeBar; type < InfoType.End; type++) {
+        for (InfoType type = InfoType.PlayerLifeBar; type < InfoType.MaxCount; type++) {
             PoolManager.ClearEntry(GetInfoResName(type));
         }
     }

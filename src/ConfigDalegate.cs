@@ -1,4 +1,5 @@
 using UnityEngine;
+using Beacon.Logic;
 
 /// <summary>
 /// Callback that receives a single Config and returns nothing.

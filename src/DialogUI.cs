@@ -33,8 +33,8 @@ public class DialogUI : UIBase
     Dictionary<int, string> m_icons = new Dictionary<int, string>
     {
         {(int)DialogResTypes.Coin,    "Explore/level_icon_baseincome"},
-        {(int)DialogResTypes.Hp,        "Explore/level_icon_hp"},
-        {(int)DialogResTypes.Income,    "Explore/level_icon_baseincome"},
+        {(int)DialogResTypes.HP,        "Explore/level_icon_hp"},
+        {(int)DialogResTypes.BaseIncome,    "Explore/level_icon_baseincome"},
         {(int)DialogResTypes.Interest, "Explore/level_icon_interest"},
         {(int)DialogResTypes.Exp, "Explore/level_icon_exp"},
     };
@@ -48,11 +48,11 @@ public class DialogUI : UIBase
         {(int)DialogResTypes.Coin *2 - 1, "UI_dialog_icon_1"},
         {(int)DialogResTypes.Coin *2,"UI_dialog_icon_2"},
 
-        {(int)DialogResTypes.Hp *2 -1, "UI_dialog_hp_1"},
-        {(int)DialogResTypes.Hp *2,"UI_dialog_hp_2"},
+        {(int)DialogResTypes.HP *2 -1, "UI_dialog_hp_1"},
+        {(int)DialogResTypes.HP *2,"UI_dialog_hp_2"},
 
-        {(int)DialogResTypes.Income *2 -1, "UI_dialog_income_1"},
-        {(int)DialogResTypes.Income *2,"UI_dialog_income_2"},
+        {(int)DialogResTypes.BaseIncome *2 -1, "UI_dialog_income_1"},
+        {(int)DialogResTypes.BaseIncome *2,"UI_dialog_income_2"},
 
         {(int)DialogResTypes.Interest *2 -1, "UI_dialog_interest_1"},
         {(int)DialogResTypes.Interest *2,"UI_dialog_interest_2"},
@@ -63,10 +63,10 @@ public class DialogUI : UIBase
 
     Dictionary<int, string> m_decs = new Dictionary<int, string>
     {
-        {(int)DialogResTypes.AddRole, "UI_dialog_addRole"},
-        {(int)DialogResTypes.LoseRole, "UI_dialog_loseRole"},
-        {(int)DialogResTypes.UpgradeRole, "UI_dialog_upgradeRole"},
-        {(int)DialogResTypes.DowngradeRole, "UI_dialog_downgradeRole"},
+        {(int)DialogResTypes.GainRandomRole, "UI_dialog_addRole"},
+        {(int)DialogResTypes.LoseRandomRole, "UI_dialog_loseRole"},
+        {(int)DialogResTypes.UpgradeRandomRole, "UI_dialog_upgradeRole"},
+        {(int)DialogResTypes.DowngradeRandomRole, "UI_dialog_downgradeRole"},
     };
 
     public override void OnOpen()
@@ -136,8 +136,8 @@ public class DialogUI : UIBase
         resTxt.text = TextManager.GetText((string)data[0]);
         DialogResTypes restype = (DialogResTypes)data[1];
         if (restype == DialogResTypes.Coin
-            || restype == DialogResTypes.Income
-            || restype == DialogResTypes.Hp
+            || restype == DialogResTypes.BaseIncome
+            || restype == DialogResTypes.HP
             || restype == DialogResTypes.Exp
             || restype == DialogResTypes.Interest)
         {

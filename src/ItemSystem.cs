@@ -12,9 +12,9 @@ public class ItemSystem : Aspect
         {
             case BattleItemType.Coin:
             case BattleItemType.HP:
-            case BattleItemType.MaxHp:
-            case BattleItemType.MaxDress:
-            case BattleItemType.GameSpeed:
+            case BattleItemType.BaseIncome:
+            case BattleItemType.Interest:
+            case BattleItemType.Exp:
                 // Parameter item types share values with BaseParameters, so the cast relies on
                 // both enums keeping matching numbers.
                 battle.SetBaseParameter((BaseParameters)item.itemType, item.count);

@@ -32,7 +32,7 @@ public class Ultrasonic : ActionSkill
         Projectile.GetComponentInChildren<SkillTrigger>().delMessage += (object[] msg) =>
         {
             var tri = ((Collider)msg[0]).GetComponentInChildren<UnitTrigger>();
-            if (tri != null && tri.TriggerType == eTriggerType.Role)
+            if (tri != null && tri.TriggerType == eTriggerType.role)
             {
                 Role targetRole = (tri as RoleTrigger).Role;
                 // Allied roles are never added, so they are rechecked on each entry but never
