@@ -1,0 +1,35 @@
+// Stand-in for the Unity engine: Screen, a fixed 1920x1080 display.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width
+        {
+            get { return 1920; }
+        }
+
+        public static int height
+        {
+            get { return 1080; }
+        }
+
+        public static Resolution currentResolution
+        {
+            get { return new Resolution { width = width, height = height }; }
+        }
+
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+    }
+
+    public struct Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+}
