@@ -120,7 +120,10 @@ namespace UnityEngine
         static float Wrap(float degrees)
         {
             degrees %= 360f;
-            return degrees < 0f ? degrees + 360f : degrees;
+            if (degrees < 0f)
+                degrees += 360f;
+            // A tiny negative angle may round up to 360; + 0f turns -0 into 0.
+            return degrees >= 360f ? 0f : degrees + 0f;
         }
 
         // The rotation whose matrix has the columns r, u, f (an orthonormal basis).
