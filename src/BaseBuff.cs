@@ -73,6 +73,7 @@ public class BaseBuff
         // cfg.Class must name a type deriving from BaseBuff, otherwise the cast throws.
         var buff = (BaseBuff)System.Activator.CreateInstance(System.Type.GetType(cfg.Class));
         buff.Config = cfg;
+        buff.ID = cfg.ID;
         return buff;
     }
 }
