@@ -36,14 +36,15 @@ public static class ResourceInitUtil
     }
 
     /// <summary>
-    /// Cells start to end inclusive, leaving out the blank ones.
+    /// Cells start to end inclusive, leaving out the blank ones (and those past a row whose trailing
+    /// blank cells were trimmed).
     /// </summary>
     public static void InitDefaultArray(string[] cells, int start, int end, out string[] values)
     {
         List<string> list = new List<string>();
         for (int i = start; i <= end; i++)
         {
-            if (!string.IsNullOrWhiteSpace(cells[i]))
+            if (i < cells.Length && !string.IsNullOrWhiteSpace(cells[i]))
             {
                 list.Add(cells[i]);
             }
