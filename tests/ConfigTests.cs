@@ -1,8 +1,5 @@
 using Xunit;
 
-// The game's shared state (config cache, singletons, saves) is used by every test class.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // Config rows, table look-ups and localized text.
 public class ConfigTests
 {
