@@ -1,0 +1,167 @@
+// Stand-in for the Unity engine: UnityEngine.Object with Unity's null semantics, Instantiate,
+// Destroy, DontDestroyOnLoad and FindObjectsOfType.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int s_nextId;
+
+        readonly int m_id = ++s_nextId;
+        string m_name = "";
+        internal bool m_destroyed;
+
+        public Object()
+        {
+            Engine.Register(this);
+        }
+
+        public virtual string name
+        {
+            get { return m_name; }
+            set { m_name = value; }
+        }
+
+        public int GetInstanceID()
+        {
+            return m_id;
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
+        /// <summary>True for a null reference or an Object that has been destroyed.</summary>
+        internal static bool IsDead(Object o)
+        {
+            return ReferenceEquals(o, null) || o.m_destroyed;
+        }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aDead = IsDead(a), bDead = IsDead(b);
+            if (aDead || bDead)
+                return aDead && bDead;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b)
+        {
+            return !(a == b);
+        }
+
+        public static implicit operator bool(Object o)
+        {
+            return !IsDead(o);
+        }
+
+        public override bool Equals(object other)
+        {
+            if (other == null)
+                return IsDead(this);
+            Object o = other as Object;
+            return !ReferenceEquals(o, null) && this == o;
+        }
+
+        public override int GetHashCode()
+        {
+            return m_id;
+        }
+
+        // ---- Instantiate ----
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Cloner.Clone(original, null, false, null, Quaternion.identity);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Cloner.Clone(original, parent, false, null, Quaternion.identity);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Cloner.Clone(original, parent, worldPositionStays, null, Quaternion.identity);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Cloner.Clone(original, null, false, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Cloner.Clone(original, parent, false, position, rotation);
+        }
+
+        // ---- Destroy ----
+
+        public static void Destroy(Object obj)
+        {
+            Destroy(obj, 0f);
+        }
+
+        /// <summary>Takes effect at the end of the frame, or once t seconds have passed.</summary>
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsDead(obj))
+                return;
+            Engine.ScheduleDestroy(obj, Time.time + t);
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            if (IsDead(obj))
+                return;
+            Engine.DestroyNow(obj, true);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (IsDead(go))
+                return;
+            go.transform.root.gameObject.m_dontDestroyOnLoad = true;
+        }
+
+        // ---- Find ----
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in Engine.LiveGameObjects())
+            {
+                if (!go.activeInHierarchy)
+                    continue;
+                if (type.IsAssignableFrom(typeof(GameObject)))
+                    found.Add(go);
+                foreach (Component c in go.m_components)
+                {
+                    if (!c.m_destroyed && type.IsInstanceOfType(c))
+                        found.Add(c);
+                }
+            }
+            return found.ToArray();
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            Object[] all = FindObjectsOfType(type);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return (T)FindObjectOfType(typeof(T));
+        }
+    }
+}

@@ -1,0 +1,178 @@
+// Stand-in for the Unity engine: colliders and trigger contacts. Each collider is a sphere (the
+// capsule's radius); when two begin to overlap, both objects' behaviours get OnTriggerEnter.
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        [SerializeField]
+        bool m_Enabled = true;
+        [SerializeField]
+        bool m_IsTrigger;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+
+        public bool isTrigger
+        {
+            get { return m_IsTrigger; }
+            set { m_IsTrigger = value; }
+        }
+
+        internal virtual float LocalRadius
+        {
+            get { return 0.5f; }
+        }
+
+        internal virtual Vector3 LocalCenter
+        {
+            get { return Vector3.zero; }
+        }
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        [SerializeField]
+        float m_Radius = 0.5f;
+        [SerializeField]
+        float m_Height = 2f;
+        [SerializeField]
+        Vector3 m_Center = Vector3.zero;
+
+        public float radius
+        {
+            get { return m_Radius; }
+            set { m_Radius = value; }
+        }
+
+        public float height
+        {
+            get { return m_Height; }
+            set { m_Height = value; }
+        }
+
+        public Vector3 center
+        {
+            get { return m_Center; }
+            set { m_Center = value; }
+        }
+
+        internal override float LocalRadius
+        {
+            get { return m_Radius; }
+        }
+
+        internal override Vector3 LocalCenter
+        {
+            get { return m_Center; }
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        [SerializeField]
+        float m_Radius = 0.5f;
+        [SerializeField]
+        Vector3 m_Center = Vector3.zero;
+
+        public float radius
+        {
+            get { return m_Radius; }
+            set { m_Radius = value; }
+        }
+
+        public Vector3 center
+        {
+            get { return m_Center; }
+            set { m_Center = value; }
+        }
+
+        internal override float LocalRadius
+        {
+            get { return m_Radius; }
+        }
+
+        internal override Vector3 LocalCenter
+        {
+            get { return m_Center; }
+        }
+    }
+
+    public static class Physics
+    {
+        // Pairs (by instance id) that overlapped at the last check.
+        static HashSet<(int, int)> s_touching = new HashSet<(int, int)>();
+
+        /// <summary>Step 7 of a frame: OnTriggerEnter on both sides of each new overlap.</summary>
+        internal static void UpdateContacts(List<Component> components)
+        {
+            List<Collider> colliders = new List<Collider>();
+            foreach (Component c in components)
+            {
+                if (c is Collider col && !col.m_destroyed && col.enabled && col.gameObject.activeInHierarchy)
+                    colliders.Add(col);
+            }
+            Vector3[] centers = new Vector3[colliders.Count];
+            float[] radii = new float[colliders.Count];
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                Transform t = colliders[i].transform;
+                Vector3 s = t.lossyScale;
+                centers[i] = t.TransformPoint(colliders[i].LocalCenter);
+                radii[i] = colliders[i].LocalRadius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+            }
+
+            HashSet<(int, int)> touching = new HashSet<(int, int)>();
+            List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Transform a = colliders[i].transform, b = colliders[j].transform;
+                    // Colliders of one body (an object and its children) do not touch each other.
+                    if (a.IsChildOf(b) || b.IsChildOf(a))
+                        continue;
+                    float r = radii[i] + radii[j];
+                    if ((centers[i] - centers[j]).sqrMagnitude > r * r)
+                        continue;
+                    (int, int) key = (colliders[i].GetInstanceID(), colliders[j].GetInstanceID());
+                    touching.Add(key);
+                    if (!s_touching.Contains(key))
+                        entered.Add((colliders[i], colliders[j]));
+                }
+            }
+            s_touching = touching;
+
+            foreach ((Collider a, Collider b) in entered)
+            {
+                SendTriggerEnter(a, b);
+                SendTriggerEnter(b, a);
+            }
+        }
+
+        /// <summary>Like Unity, trigger messages also reach disabled behaviours.</summary>
+        static void SendTriggerEnter(Collider self, Collider other)
+        {
+            if (self.m_destroyed)
+                return;
+            foreach (Component c in self.gameObject.m_components.ToArray())
+            {
+                if (!(c is MonoBehaviour) || c.m_destroyed)
+                    continue;
+                MethodInfo m = Messages.Find(c.GetType(), "OnTriggerEnter", 1);
+                if (m != null)
+                    Messages.Invoke(c, m, new object[] { other });
+            }
+        }
+
+        internal static void Clear()
+        {
+            s_touching.Clear();
+        }
+    }
+}
