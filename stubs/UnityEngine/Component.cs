@@ -96,6 +96,11 @@ namespace UnityEngine
         internal bool m_started;
         internal bool m_wakeDeferred;
 
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+
         /// <summary>Runs the routine's first step at once; later steps run in the frame loop.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -316,11 +316,11 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys at once: OnDisable then OnDestroy on the woken behaviours, children too.</summary>
-        internal static void DestroyNow(Object obj, bool callbacks)
+        internal static void DestroyNow(Object obj, bool callbacks, bool allowDestroyingAssets = false)
         {
             if (obj is GameObject go)
             {
-                if (go.m_isAsset)
+                if (go.m_isAsset && !allowDestroyingAssets)
                 {
                     Console.Out.WriteLine("Destroying assets is not permitted to avoid data loss.");
                     return;

@@ -115,9 +115,15 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj)
         {
+            DestroyImmediate(obj, false);
+        }
+
+        /// <summary>Prefab templates are only destroyed with allowDestroyingAssets.</summary>
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
             if (IsDead(obj))
                 return;
-            Engine.DestroyNow(obj, true);
+            Engine.DestroyNow(obj, true, allowDestroyingAssets);
         }
 
         public static void DontDestroyOnLoad(Object target)
