@@ -202,7 +202,8 @@ namespace UnityEngine
             finally
             {
                 s_tracking = saved;
-                if (saved != null)
+                // Templates loaded during a scene build are assets, not the scene's objects.
+                if (saved != null && !asAssets)
                     saved.AddRange(created);
                 if (asAssets)
                     s_assetDepth--;
@@ -384,29 +385,26 @@ namespace UnityEngine
     /// <summary>Finds message methods (Update, OnTriggerEnter...) by name, public or not, in a type and its bases.</summary>
     internal static class Messages
     {
-        static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_cache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> s_cache = new Dictionary<(Type, string, int), MethodInfo>();
 
-        /// <summary>The method called name taking paramCount parameters (or any count if -1).</summary>
+        /// <summary>The method called name taking paramCount parameters, or null.</summary>
         internal static MethodInfo Find(Type type, string name, int paramCount = 0)
         {
-            if (!s_cache.TryGetValue(type, out Dictionary<string, MethodInfo> methods))
-                s_cache[type] = methods = new Dictionary<string, MethodInfo>();
-            string key = name + "/" + paramCount;
-            if (!methods.TryGetValue(key, out MethodInfo method))
+            if (!s_cache.TryGetValue((type, name, paramCount), out MethodInfo method))
             {
                 for (Type t = type; t != null && method == null; t = t.BaseType)
                 {
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         int count = m.GetParameters().Length;
-                        if (m.Name == name && !m.IsGenericMethodDefinition && (count == paramCount || (paramCount < 0 && count <= 1)))
+                        if (m.Name == name && !m.IsGenericMethodDefinition && count == paramCount)
                         {
                             method = m;
                             break;
                         }
                     }
                 }
-                methods[key] = method;
+                s_cache[(type, name, paramCount)] = method;
             }
             return method;
         }

@@ -40,11 +40,13 @@ namespace UnityEngine
             return ReferenceEquals(o, null) || o.m_destroyed;
         }
 
+        /// <summary>A destroyed Object equals null; two Objects are equal only if they are the same.</summary>
         public static bool operator ==(Object a, Object b)
         {
-            bool aDead = IsDead(a), bDead = IsDead(b);
-            if (aDead || bDead)
-                return aDead && bDead;
+            if (ReferenceEquals(b, null))
+                return IsDead(a);
+            if (ReferenceEquals(a, null))
+                return b.m_destroyed;
             return ReferenceEquals(a, b);
         }
 
@@ -61,9 +63,8 @@ namespace UnityEngine
         public override bool Equals(object other)
         {
             if (other == null)
-                return IsDead(this);
-            Object o = other as Object;
-            return !ReferenceEquals(o, null) && this == o;
+                return m_destroyed;
+            return ReferenceEquals(this, other);
         }
 
         public override int GetHashCode()

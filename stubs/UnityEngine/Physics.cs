@@ -103,7 +103,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Physics
+    internal static class Physics
     {
         // Pairs (by instance id) that overlapped at the last check.
         static HashSet<(int, int)> s_touching = new HashSet<(int, int)>();

@@ -324,8 +324,9 @@ namespace UnityEngine
     public static class RectTransformUtility
     {
         /// <summary>
-        /// Casts the screen point from the camera (or straight ahead from the screen plane when cam
-        /// is null) onto the rectangle's plane and returns that point in its local space.
+        /// Casts the screen point from the camera's near plane (or, when cam is null, from 100 units
+        /// before the screen point straight along +z) onto the rectangle's plane and returns that
+        /// point in its local space.
         /// </summary>
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
@@ -342,12 +343,13 @@ namespace UnityEngine
             }
             Vector3 normal = rect.rotation * Vector3.back;
             float denom = Vector3.Dot(dir, normal);
-            if (Mathf.Abs(denom) < 1e-6f)
+            float dist = Mathf.Abs(denom) < 1e-6f ? -1f : Vector3.Dot(rect.position - origin, normal) / denom;
+            // A plane parallel to the ray or behind its origin is not hit.
+            if (dist < 0f)
             {
                 localPoint = Vector2.zero;
                 return false;
             }
-            float dist = Vector3.Dot(rect.position - origin, normal) / denom;
             Vector3 local = rect.InverseTransformPoint(origin + dir * dist);
             localPoint = new Vector2(local.x, local.y);
             return true;
