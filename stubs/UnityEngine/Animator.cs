@@ -12,22 +12,10 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string m_name;
-        internal float m_length;
-        internal float m_time;
 
         public bool IsName(string name)
         {
             return m_name != null && m_name == name;
-        }
-
-        public float length
-        {
-            get { return m_length; }
-        }
-
-        public float normalizedTime
-        {
-            get { return m_length > 0f ? m_time / m_length : 1f; }
         }
     }
 
@@ -91,12 +79,8 @@ namespace UnityEngine
             return value;
         }
 
+        /// <summary>(Re)starts the named state at time 0; an unknown name is ignored.</summary>
         public void Play(string stateName)
-        {
-            Play(stateName, -1, 0f);
-        }
-
-        public void Play(string stateName, int layer, float normalizedTime = 0f)
         {
             foreach (State s in Parse(m_states))
             {
@@ -114,15 +98,10 @@ namespace UnityEngine
             Play(stateName);
         }
 
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer, float fixedTimeOffset = 0f)
-        {
-            Play(stateName);
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             State s = Current();
-            return s == null ? new AnimatorStateInfo() : new AnimatorStateInfo { m_name = s.name, m_length = s.length, m_time = m_time };
+            return new AnimatorStateInfo { m_name = s?.name };
         }
 
         State Current()

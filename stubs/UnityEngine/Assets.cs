@@ -10,8 +10,6 @@ namespace UnityEngine
         /// <summary>A blank asset of the given type named name, or null for abstract types.</summary>
         internal static Object CreateBlank(Type type, string name)
         {
-            if (type == typeof(Texture))
-                type = typeof(Texture2D);
             if (type.IsAbstract || type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
                 return null;
             Object asset = (Object)SerializedFields.New(type);
@@ -20,20 +18,7 @@ namespace UnityEngine
         }
     }
 
-    public class Texture : Object
-    {
-        public virtual int width
-        {
-            get { return 1; }
-        }
-
-        public virtual int height
-        {
-            get { return 1; }
-        }
-    }
-
-    public sealed class Texture2D : Texture
+    public sealed class Texture2D : Object
     {
         readonly int m_width = 1, m_height = 1;
 
@@ -47,51 +32,36 @@ namespace UnityEngine
         {
         }
 
-        public override int width
+        public int width
         {
             get { return m_width; }
         }
 
-        public override int height
+        public int height
         {
             get { return m_height; }
         }
 
-        /// <summary>A blank texture: every sample is Color.clear.</summary>
+        /// <summary>A blank texture: every sample is clear (0, 0, 0, 0).</summary>
         public Color GetPixelBilinear(float u, float v)
         {
             return new Color(0f, 0f, 0f, 0f);
         }
     }
 
+    /// <summary>A blank sprite: only its name.</summary>
     public sealed class Sprite : Object
     {
-        Texture2D m_texture;
-
         internal Sprite()
         {
         }
-
-        public Texture2D texture
-        {
-            get
-            {
-                if (m_texture == null)
-                    m_texture = (Texture2D)Assets.CreateBlank(typeof(Texture2D), name);
-                return m_texture;
-            }
-        }
     }
 
+    /// <summary>A shader is only a name here.</summary>
     public sealed class Shader : Object
     {
         internal Shader()
         {
-        }
-
-        public static Shader Find(string name)
-        {
-            return new Shader { name = name };
         }
     }
 
@@ -110,22 +80,14 @@ namespace UnityEngine
             m_shader = shader;
         }
 
-        public Material(Material source)
-        {
-            m_shader = source.m_shader;
-            name = source.name;
-            m_floats = new Dictionary<string, float>(source.m_floats);
-        }
-
         public Shader shader
         {
             get
             {
                 if (m_shader == null)
-                    m_shader = Shader.Find("Default");
+                    m_shader = new Shader { name = "Default" };
                 return m_shader;
             }
-            set { m_shader = value; }
         }
 
         public void SetFloat(string name, float value)
@@ -140,16 +102,11 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Nothing is packed into bundles here: a bundle holds no assets.</summary>
+    /// <summary>Nothing is packed into bundles here; the scripts only keep a reference to one.</summary>
     public sealed class AssetBundle : Object
     {
         internal AssetBundle()
         {
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            Destroy(this);
         }
     }
 }

@@ -6,11 +6,6 @@ namespace UnityEngine
         internal AudioClip()
         {
         }
-
-        public float length
-        {
-            get { return 0f; }
-        }
     }
 
     public sealed class AudioSource : Behaviour
@@ -19,10 +14,6 @@ namespace UnityEngine
         AudioClip m_clip;
         [SerializeField]
         bool m_Mute;
-        [SerializeField]
-        bool m_Loop;
-        [SerializeField]
-        float m_Volume = 1f;
         bool m_isPlaying;
 
         public AudioClip clip
@@ -37,19 +28,7 @@ namespace UnityEngine
             set { m_Mute = value; }
         }
 
-        public bool loop
-        {
-            get { return m_Loop; }
-            set { m_Loop = value; }
-        }
-
-        public float volume
-        {
-            get { return m_Volume; }
-            set { m_Volume = Mathf.Clamp01(value); }
-        }
-
-        /// <summary>Playing from Play() until Stop(); the blank clips have no length to run out.</summary>
+        /// <summary>Playing since Play() with a clip; the blank clips have no length to run out.</summary>
         public bool isPlaying
         {
             get { return m_isPlaying && m_clip != null; }
@@ -58,11 +37,6 @@ namespace UnityEngine
         public void Play()
         {
             m_isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            m_isPlaying = false;
         }
 
         /// <summary>Nothing is heard and a one-shot does not change the source's state.</summary>

@@ -24,17 +24,6 @@ namespace UnityEngine
             set { m_gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_gameObject.tag == tag;
-        }
-
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
@@ -58,11 +47,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return m_gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return m_gameObject.GetComponentInParent<T>();
         }
     }
 
@@ -110,21 +94,6 @@ namespace UnityEngine
                 return null;
             }
             return Coroutines.Start(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Coroutines.Stop(this, routine, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(this, null, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutines.Stop(this, null, null);
         }
     }
 }

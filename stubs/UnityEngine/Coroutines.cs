@@ -44,15 +44,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void Stop(MonoBehaviour owner, Coroutine co, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_running)
-            {
-                if (ReferenceEquals(c.m_owner, owner) && (co == null || c == co) && (routine == null || c.m_routine == routine))
-                    c.m_done = true;
-            }
-        }
-
         /// <summary>Resumes every routine whose wait is over (step 5 of a frame).</summary>
         internal static void ResumeAll()
         {

@@ -14,7 +14,6 @@ namespace UnityEngine
         readonly RectTransform m_transform;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object")
         {
@@ -28,12 +27,6 @@ namespace UnityEngine
             m_transform.m_gameObject = this;
             m_components.Add(m_transform);
             Engine.OnGameObjectCreated(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
         }
 
         public Transform transform
@@ -71,11 +64,6 @@ namespace UnityEngine
             bool wasActive = activeInHierarchy;
             m_activeSelf = value;
             Engine.OnActiveChanged(this, wasActive);
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
         }
 
         // ---- components ----
@@ -150,19 +138,6 @@ namespace UnityEngine
             List<T> found = new List<T>();
             CollectComponents(typeof(T), includeInactive, found, true);
             return found.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                if (!t.m_gameObject.activeInHierarchy)
-                    continue;
-                Component c = t.m_gameObject.GetComponent(typeof(T));
-                if (c != null)
-                    return (T)(object)c;
-            }
-            return default(T);
         }
 
         void CollectComponents<T>(Type type, bool includeInactive, List<T> found, bool children = false)

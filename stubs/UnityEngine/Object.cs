@@ -24,11 +24,6 @@ namespace UnityEngine
             set { m_name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_id;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -76,27 +71,17 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, false, null, Quaternion.identity);
+            return (T)Cloner.Clone(original, null, null, Quaternion.identity);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Cloner.Clone(original, parent, false, null, Quaternion.identity);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, worldPositionStays, null, Quaternion.identity);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, false, position, rotation);
+            return (T)Cloner.Clone(original, parent, null, Quaternion.identity);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            return (T)Cloner.Clone(original, parent, false, position, rotation);
+            return (T)Cloner.Clone(original, parent, position, rotation);
         }
 
         // ---- Destroy ----
@@ -132,7 +117,10 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (IsDead(go))
                 return;
-            go.transform.root.gameObject.m_dontDestroyOnLoad = true;
+            Transform root = go.transform;
+            while (root.m_parent != null)
+                root = root.m_parent;
+            root.m_gameObject.m_dontDestroyOnLoad = true;
         }
 
         // ---- Find ----
@@ -160,15 +148,10 @@ namespace UnityEngine
             return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
+            Object[] all = FindObjectsOfType(typeof(T));
+            return all.Length > 0 ? (T)all[0] : null;
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: colliders and trigger contacts. Each collider is a sphere (the
-// capsule's radius); when two begin to overlap, both objects' behaviours get OnTriggerEnter.
+// Stand-in for the Unity engine: colliders and trigger contacts. Each collider is a sphere of its
+// radius around its object; when two begin to overlap, both objects' behaviours get OnTriggerEnter.
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -24,25 +24,17 @@ namespace UnityEngine
             set { m_IsTrigger = value; }
         }
 
-        internal virtual float LocalRadius
+        /// <summary>Radius of the sphere that stands for the collider's shape.</summary>
+        internal virtual float SphereRadius
         {
             get { return 0.5f; }
         }
-
-        internal virtual Vector3 LocalCenter
-        {
-            get { return Vector3.zero; }
-        }
     }
 
-    public class CapsuleCollider : Collider
+    public sealed class CapsuleCollider : Collider
     {
         [SerializeField]
         float m_Radius = 0.5f;
-        [SerializeField]
-        float m_Height = 2f;
-        [SerializeField]
-        Vector3 m_Center = Vector3.zero;
 
         public float radius
         {
@@ -50,35 +42,16 @@ namespace UnityEngine
             set { m_Radius = value; }
         }
 
-        public float height
-        {
-            get { return m_Height; }
-            set { m_Height = value; }
-        }
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        internal override float LocalRadius
+        internal override float SphereRadius
         {
             get { return m_Radius; }
         }
-
-        internal override Vector3 LocalCenter
-        {
-            get { return m_Center; }
-        }
     }
 
-    public class SphereCollider : Collider
+    public sealed class SphereCollider : Collider
     {
         [SerializeField]
         float m_Radius = 0.5f;
-        [SerializeField]
-        Vector3 m_Center = Vector3.zero;
 
         public float radius
         {
@@ -86,27 +59,16 @@ namespace UnityEngine
             set { m_Radius = value; }
         }
 
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        internal override float LocalRadius
+        internal override float SphereRadius
         {
             get { return m_Radius; }
-        }
-
-        internal override Vector3 LocalCenter
-        {
-            get { return m_Center; }
         }
     }
 
     internal static class Physics
     {
-        // Pairs (by instance id) that overlapped at the last check.
-        static HashSet<(int, int)> s_touching = new HashSet<(int, int)>();
+        // Pairs that overlapped at the last check.
+        static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
 
         /// <summary>Step 7 of a frame: OnTriggerEnter on both sides of each new overlap.</summary>
         internal static void UpdateContacts(List<Component> components)
@@ -123,11 +85,11 @@ namespace UnityEngine
             {
                 Transform t = colliders[i].transform;
                 Vector3 s = t.lossyScale;
-                centers[i] = t.TransformPoint(colliders[i].LocalCenter);
-                radii[i] = colliders[i].LocalRadius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+                centers[i] = t.position;
+                radii[i] = colliders[i].SphereRadius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
             }
 
-            HashSet<(int, int)> touching = new HashSet<(int, int)>();
+            HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -140,10 +102,10 @@ namespace UnityEngine
                     float r = radii[i] + radii[j];
                     if ((centers[i] - centers[j]).sqrMagnitude > r * r)
                         continue;
-                    (int, int) key = (colliders[i].GetInstanceID(), colliders[j].GetInstanceID());
-                    touching.Add(key);
-                    if (!s_touching.Contains(key))
-                        entered.Add((colliders[i], colliders[j]));
+                    (Collider, Collider) pair = (colliders[i], colliders[j]);
+                    touching.Add(pair);
+                    if (!s_touching.Contains(pair))
+                        entered.Add(pair);
                 }
             }
             s_touching = touching;

@@ -1,6 +1,12 @@
 // Stand-in for the Unity engine: what the editor would have wired up. After a prefab template is
 // built and after a scene builder runs, every serialized field of the game's components that is
-// still null gets a blank stand-in (missing art and missing wiring become blank placeholders).
+// still null gets a blank stand-in (missing art and missing wiring become blank placeholders):
+// - GameObject/Component: a descendant named after the field (its component of that type, added if
+//   missing), else a blank child of that name carrying it;
+// - array/List of those: the children, in order, of a descendant named after the field, else five
+//   blank children of a blank child of that name;
+// - other Objects (Sprite, Material...): a blank asset; array/List of those or of Color: five;
+// - [Serializable] class: a new instance, filled the same way.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,14 +63,33 @@ namespace UnityEngine
             {
                 if (element != typeof(Color) && !typeof(Object).IsAssignableFrom(element))
                     return null;
-                IList list = type.IsArray ? Array.CreateInstance(element, ListLength) : (IList)Activator.CreateInstance(type);
-                for (int i = 0; i < ListLength; i++)
+                List<object> entries = new List<object>();
+                if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
                 {
-                    object entry = element == typeof(Color) ? Color.white : Make(element, name + i, owner, d, depth);
+                    // The children of a descendant named after the field, in order; else five blank ones.
+                    GameObject group = (GameObject)FindOrMakeChild(typeof(GameObject), name, owner, d, depth);
+                    if (group == null)
+                        return null;
+                    if (group.transform.childCount == 0)
+                    {
+                        for (int i = 0; i < ListLength; i++)
+                            FindOrMakeChild(typeof(GameObject), name + i, group, d + 1, depth);
+                    }
+                    foreach (Transform child in group.transform.m_children)
+                        entries.Add(ComponentOf(child.m_gameObject, element));
+                }
+                else
+                {
+                    for (int i = 0; i < ListLength; i++)
+                        entries.Add(element == typeof(Color) ? Color.white : Assets.CreateBlank(element, name + i));
+                }
+                IList list = type.IsArray ? Array.CreateInstance(element, entries.Count) : (IList)Activator.CreateInstance(type);
+                for (int i = 0; i < entries.Count; i++)
+                {
                     if (type.IsArray)
-                        list[i] = entry;
+                        list[i] = entries[i];
                     else
-                        list.Add(entry);
+                        list.Add(entries[i]);
                 }
                 return list;
             }
@@ -84,24 +109,33 @@ namespace UnityEngine
         /// </summary>
         static object FindOrMakeChild(Type type, string name, GameObject owner, int d, Dictionary<GameObject, int> depth)
         {
-            bool concrete = !type.IsAbstract && !type.IsInterface && type != typeof(Component)
-                && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
+            bool concrete = IsConcrete(type);
             GameObject found = FindDescendant(owner.transform, name);
             if (found != null)
-            {
-                if (type == typeof(GameObject))
-                    return found;
-                Component c = found.GetComponent(type);
-                return c == null && concrete ? found.AddComponent(type) : c;
-            }
+                return ComponentOf(found, type);
             if (d >= MaxDepth || !(concrete || type == typeof(GameObject)))
                 return null;
             GameObject child = new GameObject(name);
             child.transform.SetParent(owner.transform, false);
             depth[child] = d + 1;
+            return ComponentOf(child, type);
+        }
+
+        /// <summary>The object itself, or its component of the type (added if missing and concrete).</summary>
+        static object ComponentOf(GameObject go, Type type)
+        {
             if (type == typeof(GameObject))
-                return child;
-            return child.AddComponent(type);
+                return go;
+            Component c = go.GetComponent(type);
+            if (c == null && IsConcrete(type))
+                c = go.AddComponent(type);
+            return c;
+        }
+
+        static bool IsConcrete(Type type)
+        {
+            return !type.IsAbstract && !type.IsInterface && type != typeof(Component)
+                && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
         }
 
         static GameObject FindDescendant(Transform parent, string name)

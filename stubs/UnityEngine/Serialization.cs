@@ -88,7 +88,7 @@ namespace UnityEngine
     internal static class Cloner
     {
         /// <summary>Instantiate: copies a GameObject's hierarchy (or a component's) or an asset.</summary>
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion rotation)
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion rotation)
         {
             if (Object.IsDead(original))
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -108,7 +108,7 @@ namespace UnityEngine
                 root.name = source.name + "(Clone)";
                 Transform t = root.transform;
                 if (parent != null)
-                    t.SetParent(parent, worldPositionStays);
+                    t.SetParent(parent, false);
                 if (position.HasValue)
                 {
                     t.position = position.Value;
@@ -127,7 +127,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.m_activeSelf = source.m_activeSelf;
             map[source] = copy;
 

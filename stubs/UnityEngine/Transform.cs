@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine: Transform and RectTransform (hierarchy and pose math) and
 // RectTransformUtility. Every GameObject's transform is a RectTransform.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
@@ -63,7 +62,7 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
         }
@@ -102,11 +101,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         static float Divide(float a, float b)
         {
             return b == 0f ? 0f : a / b;
@@ -118,22 +112,13 @@ namespace UnityEngine
             position += TransformDirection(translation);
         }
 
+        /// <summary>Turns forward towards the target, keeping up as near world up as it can.</summary>
         public void LookAt(Transform target)
         {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 dir = worldPosition - position;
+            Vector3 dir = target.position - position;
             if (dir.sqrMagnitude < 1e-10f)
                 return;
-            rotation = Quaternion.LookRotation(dir, worldUp);
+            rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
 
         // ---- hierarchy ----
@@ -142,17 +127,6 @@ namespace UnityEngine
         {
             get { return m_parent; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_parent != null)
-                    t = t.m_parent;
-                return t;
-            }
         }
 
         public int childCount
@@ -165,31 +139,7 @@ namespace UnityEngine
             return m_children[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_parent == null)
-                return;
-            List<Transform> list = m_parent.m_children;
-            list.Remove(this);
-            list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public bool IsChildOf(Transform parent)
+        internal bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t.m_parent)
             {
@@ -255,11 +205,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_children.ToArray().GetEnumerator();
-        }
     }
 
     /// <summary>
@@ -284,11 +229,6 @@ namespace UnityEngine
         {
             get { return m_sizeDelta; }
             set { m_sizeDelta = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return new Vector2(0.5f, 0.5f); }
         }
 
         public Rect rect
@@ -338,8 +278,8 @@ namespace UnityEngine
             }
             else
             {
-                origin = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, cam.nearClipPlane));
-                dir = cam.orthographic ? cam.transform.forward : (origin - cam.transform.position).normalized;
+                origin = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, Camera.NearClipPlane));
+                dir = (origin - cam.transform.position).normalized;
             }
             Vector3 normal = rect.rotation * Vector3.back;
             float denom = Vector3.Dot(dir, normal);

@@ -69,19 +69,11 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    /// <summary>The event system is not kept: nothing here asks which one sent the event.</summary>
+    /// <summary>The sending event system is not kept: no handler here asks for it.</summary>
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem)
         {
-            used = false;
-        }
-
-        public bool used { get; private set; }
-
-        public void Use()
-        {
-            used = true;
         }
     }
 

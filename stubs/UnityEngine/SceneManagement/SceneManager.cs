@@ -20,11 +20,6 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_name == null ? -1 : m_buildIndex; }
         }
-
-        public bool IsValid()
-        {
-            return m_name != null;
-        }
     }
 
     public static class SceneManager
@@ -49,11 +44,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene()
         {
             return s_active;
-        }
-
-        public static int sceneCountInBuildSettings
-        {
-            get { return s_buildList.Count; }
         }
 
         /// <summary>Switches at the end of the frame.</summary>

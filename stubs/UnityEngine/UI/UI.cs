@@ -11,8 +11,6 @@ namespace UnityEngine.UI
         Color m_Color = Color.white;
         [SerializeField]
         Material m_Material;
-        [SerializeField]
-        bool m_RaycastTarget = true;
 
         public virtual Color color
         {
@@ -26,16 +24,10 @@ namespace UnityEngine.UI
             get
             {
                 if (m_Material == null)
-                    m_Material = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
+                    m_Material = new Material(new Shader { name = "UI/Default" }) { name = "Default UI Material" };
                 return m_Material;
             }
             set { m_Material = value; }
-        }
-
-        public bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
         }
 
         public RectTransform rectTransform
@@ -80,19 +72,11 @@ namespace UnityEngine.UI
     {
         [SerializeField]
         Sprite m_Sprite;
-        [SerializeField]
-        float m_FillAmount = 1f;
 
         public Sprite sprite
         {
             get { return m_Sprite; }
             set { m_Sprite = value; }
-        }
-
-        public float fillAmount
-        {
-            get { return m_FillAmount; }
-            set { m_FillAmount = Mathf.Clamp01(value); }
         }
     }
 
@@ -105,25 +89,6 @@ namespace UnityEngine.UI
         {
             get { return m_Interactable; }
             set { m_Interactable = value; }
-        }
-
-        /// <summary>Interactable itself and not switched off by a CanvasGroup above it.</summary>
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable)
-                return false;
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.enabled)
-                {
-                    if (!group.interactable)
-                        return false;
-                    if (group.ignoreParentGroups)
-                        break;
-                }
-            }
-            return true;
         }
     }
 
@@ -140,7 +105,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable())
+            if (IsActive() && interactable)
                 m_OnClick.Invoke();
         }
     }
@@ -148,68 +113,28 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         [SerializeField]
-        float m_MinValue;
-        [SerializeField]
-        float m_MaxValue = 1f;
-        [SerializeField]
-        bool m_WholeNumbers;
-        [SerializeField]
         float m_Value;
         [SerializeField]
         UnityEvent<float> m_OnValueChanged = new UnityEvent<float>();
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set
-            {
-                m_MinValue = value;
-                Set(m_Value);
-            }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set
-            {
-                m_MaxValue = value;
-                Set(m_Value);
-            }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                m_WholeNumbers = value;
-                Set(m_Value);
-            }
-        }
-
-        /// <summary>Clamped to [minValue, maxValue]; a change is reported to onValueChanged.</summary>
+        /// <summary>Clamped to [0, 1]; a change is reported to onValueChanged.</summary>
         public virtual float value
         {
             get { return m_Value; }
-            set { Set(value); }
+            set
+            {
+                float v = Mathf.Clamp01(value);
+                if (v == m_Value)
+                    return;
+                m_Value = v;
+                m_OnValueChanged.Invoke(v);
+            }
         }
 
         public UnityEvent<float> onValueChanged
         {
             get { return m_OnValueChanged; }
             set { m_OnValueChanged = value; }
-        }
-
-        void Set(float input)
-        {
-            float v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers)
-                v = Mathf.Round(v);
-            if (v == m_Value)
-                return;
-            m_Value = v;
-            m_OnValueChanged.Invoke(v);
         }
     }
 }
