@@ -44,6 +44,15 @@ namespace UnityEngine
             return co;
         }
 
+        internal static void StopAll(MonoBehaviour owner)
+        {
+            foreach (Coroutine co in s_running)
+            {
+                if (ReferenceEquals(co.m_owner, owner))
+                    co.m_done = true;
+            }
+        }
+
         /// <summary>Resumes every routine whose wait is over (step 5 of a frame).</summary>
         internal static void ResumeAll()
         {
@@ -51,7 +60,7 @@ namespace UnityEngine
             {
                 if (co.m_done)
                     continue;
-                if (Object.IsDead(co.m_owner) || !co.m_owner.gameObject.activeInHierarchy)
+                if (Object.IsDead(co.m_owner))
                 {
                     co.m_done = true;
                     continue;

@@ -267,7 +267,11 @@ namespace UnityEngine
                     if (isActive && g.activeInHierarchy)
                         Wake(mb);
                     else if (!isActive)
+                    {
+                        // Deactivating an object (not disabling a behaviour) stops its coroutines.
                         Disable(mb);
+                        Coroutines.StopAll(mb);
+                    }
                 }
             }
         }
