@@ -239,12 +239,12 @@ public static class GamePlayer
     }
 
     /// <summary>
-    /// The open screens, each with its active texts.
+    /// The open screens and tips, each with its active texts.
     /// </summary>
     static void Show(TextWriter output)
     {
         output.WriteLine("scene " + SceneManager.GetActiveScene().name);
-        foreach (UIBase ui in Object.FindObjectsOfType<UIBase>())
+        foreach (MonoBehaviour ui in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b is UIBase || b is TipMessageUI))
         {
             output.WriteLine(ui.GetType().Name);
             foreach (Text text in ui.GetComponentsInChildren<Text>())

@@ -26,6 +26,7 @@ public class UIManager : Manager<UIManager>
         root.SetParent(gameBase.transform);
         UICamera = new GameObject("UICamera").AddComponent<Camera>();
         UICamera.transform.SetParent(root);
+        UICamera.transform.localPosition = new Vector3(0, 0, -100);
         foreach (UIStackIndex index in Enum.GetValues(typeof(UIStackIndex)))
         {
             UIStack stack = new UIStack();
