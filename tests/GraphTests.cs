@@ -85,6 +85,31 @@ public class GraphTests
     }
 
     [Fact]
+    public void PathPlanerLeadsARoleOnTheShortestPathToAPosition()
+    {
+        Game.Start();
+        Game.Run("call StartUI.OnClickStartEndlessMode", "frames 200");
+        Role enemy = BattleMono.GetSystem<BaseBattleLogic>().EnemyRoles[0];
+        // An enemy slot: column x 7..11 and row z 0..5, so the cheapest way to (0, 0, 0) is z
+        // diagonal steps and x - z straight ones.
+        Vector3 from = enemy.Model.transform.localPosition;
+        float x = Mathf.Round(from.x), z = Mathf.Round(from.z);
+
+        Assert.True(enemy.PathPlaner.RequestPathToPostion(new Vector3(0, 0, 0)));
+        Assert.Equal(SearchResult.INCOMPLETE, enemy.PathPlaner.CurrentResult);
+        Game.Run("frames 1");
+
+        // NavSystem stepped the A* search to its end within the frame.
+        Assert.Equal(SearchResult.FOUND, enemy.PathPlaner.CurrentResult);
+        Assert.Equal(0, BattleMono.GetSystem<NavSystem>().GetNumActiveSearches());
+        var edges = enemy.PathPlaner.CurrentPath.ToList();
+        Assert.Equal(new Vector3(x, 0, z), edges[0].Source);
+        Assert.Equal(new Vector3(0, 0, 0), edges.Last().Target);
+        Assert.Equal(x, edges.Count);
+        Assert.Equal(x - z + z * Mathf.Sqrt(2), edges.Sum(e => e.Cost), 4);
+    }
+
+    [Fact]
     public void UnreachableTargetGivesNotFound()
     {
         var graph = SmallGraph();

@@ -1,6 +1,8 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api.BannerView): no ad network, so
-// LoadAd answers OnAdLoaded at once; nobody taps the banner, so it neither opens nor closes.
+// LoadAd answers OnAdLoaded on the next frame; nobody taps the banner, so it neither opens nor
+// closes.
 using System;
+using GoogleMobileAds.Common;
 
 namespace GoogleMobileAds.Api
 {
@@ -29,10 +31,13 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            if (!destroyed && OnAdLoaded != null)
+            MobileAdsEventExecutor.ExecuteInUpdate(() =>
             {
-                OnAdLoaded(this, EventArgs.Empty);
-            }
+                if (!destroyed && OnAdLoaded != null)
+                {
+                    OnAdLoaded(this, EventArgs.Empty);
+                }
+            });
         }
 
         public void Destroy()

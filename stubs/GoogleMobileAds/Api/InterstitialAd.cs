@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api.InterstitialAd): no ad network,
-// so LoadAd answers OnAdLoaded at once and Show opens and closes the ad straight away.
+// so LoadAd answers OnAdLoaded on the next frame and Show opens and closes the ad straight away.
 using System;
+using GoogleMobileAds.Common;
 
 namespace GoogleMobileAds.Api
 {
@@ -31,15 +32,18 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            if (destroyed)
+            MobileAdsEventExecutor.ExecuteInUpdate(() =>
             {
-                return;
-            }
-            loaded = true;
-            if (OnAdLoaded != null)
-            {
-                OnAdLoaded(this, EventArgs.Empty);
-            }
+                if (destroyed)
+                {
+                    return;
+                }
+                loaded = true;
+                if (OnAdLoaded != null)
+                {
+                    OnAdLoaded(this, EventArgs.Empty);
+                }
+            });
         }
 
         public bool IsLoaded()

@@ -1,7 +1,8 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api.RewardBasedVideoAd): the one
-// shared rewarded video. No ad network: LoadAd answers OnAdLoaded at once; Show plays the video to
-// its end straight away (opening, started, rewarded, closed).
+// shared rewarded video. No ad network: LoadAd answers OnAdLoaded on the next frame; Show plays the
+// video to its end straight away (opening, started, rewarded, closed).
 using System;
+using GoogleMobileAds.Common;
 
 namespace GoogleMobileAds.Api
 {
@@ -55,11 +56,14 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             AdUnitId = adUnitId;
-            loaded = true;
-            if (OnAdLoaded != null)
+            MobileAdsEventExecutor.ExecuteInUpdate(() =>
             {
-                OnAdLoaded(this, EventArgs.Empty);
-            }
+                loaded = true;
+                if (OnAdLoaded != null)
+                {
+                    OnAdLoaded(this, EventArgs.Empty);
+                }
+            });
         }
 
         public bool IsLoaded()
