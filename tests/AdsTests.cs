@@ -1,5 +1,3 @@
-using System.Reflection;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -7,19 +5,6 @@ using Xunit;
 // banner and interstitial calls, through the stand-in ad service.
 public class AdsTests
 {
-    // A new player in a new process: the ad plug-in's shared video is new too (the harness only
-    // renews the game's statics).
-    static void StartNewPlayer()
-    {
-        ResetAdService();
-        Game.Start();
-    }
-
-    static void ResetAdService()
-    {
-        typeof(RewardBasedVideoAd).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-    }
-
     static BattleData Data => BattleMono.GetSystem<BaseBattleLogic>().BattleData;
 
     static bool OfferShown => UIManager.GetUI<PlayerStatusUI>().showADGroup.gameObject.activeSelf;
@@ -27,7 +12,7 @@ public class AdsTests
     [Fact]
     public void EveryFourthWaveOffersAnAdThatPaysThreeToFiveGold()
     {
-        StartNewPlayer();
+        Game.Start();
         Game.Run("call StartUI.OnClickStartEndlessMode", "frames 200");
         for (int wave = 1; wave < 4; wave++)
         {
@@ -50,13 +35,12 @@ public class AdsTests
     [Fact]
     public void AResumedFourthWaveOffersTheAdOnceOneHasLoaded()
     {
-        StartNewPlayer();
+        Game.Start();
         Game.Run("call StartUI.OnClickStartEndlessMode", "frames 200");
         for (int wave = 1; wave < 4; wave++)
         {
             Game.Run("call PlayerStatusUI.OnClickStartFightBtn", "frames 150");
         }
-        ResetAdService();
         Game.Restart();
 
         // The resumed wave 4 waits before the new start's first video has loaded.
@@ -69,7 +53,7 @@ public class AdsTests
     [Fact]
     public void ATraderOffersTheAdOnceAndItPays()
     {
-        StartNewPlayer();
+        Game.Start();
         Game.Run("call StartUI.OnClickStartExploreMode", "frames 200");
         // A trader of Chapter1's trader pool, picked as the map maker does, entered as
         // ExploreSystem enters a trader node (not every map has a trader the player can reach).
@@ -94,7 +78,7 @@ public class AdsTests
     [Fact]
     public void BannerPadsTheStatusBarAndInterstitialsShowWhenLoaded()
     {
-        StartNewPlayer();
+        Game.Start();
         Game.Run("call StartUI.OnClickStartEndlessMode", "frames 200");
         RectTransform upGroup = UIManager.GetUI<PlayerStatusUI>().upGroup;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -63,8 +64,8 @@ static class Game
     }
 
     /// <summary>
-    /// The game's static fields as they were before the first start: collections are emptied,
-    /// other values put back, singletons dropped.
+    /// The static fields of the game and of the ads plug-in as they were before the first start:
+    /// collections are emptied, other values put back, singletons dropped.
     /// </summary>
     static Dictionary<FieldInfo, object> s_initialStatics;
 
@@ -73,7 +74,7 @@ static class Game
         if (s_initialStatics == null)
         {
             s_initialStatics = new Dictionary<FieldInfo, object>();
-            foreach (Type type in typeof(GameBase).Assembly.GetTypes())
+            foreach (Type type in typeof(GameBase).Assembly.GetTypes().Concat(typeof(GoogleMobileAds.Api.RewardBasedVideoAd).Assembly.GetTypes()))
             {
                 if (!type.IsGenericTypeDefinition)
                 {
