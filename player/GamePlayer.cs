@@ -106,7 +106,7 @@ public static class GamePlayer
                     Call(words[1], words.Skip(2).ToArray(), output);
                     break;
                 case "drag":
-                    Drag(FindObject(words[1]), FindObject(words[2]));
+                    Drag(FindObject(words[1]), words[2]);
                     break;
                 case "click":
                     Click(FindObject(words[1]));
@@ -204,13 +204,17 @@ public static class GamePlayer
         return data;
     }
 
-    static void Drag(GameObject from, GameObject to)
+    /// <summary>
+    /// The drop target is looked up once the drag has begun, since beginning a drag may show it.
+    /// </summary>
+    static void Drag(GameObject from, string to)
     {
-        PointerEventData data = Pointer(to);
+        PointerEventData data = Pointer(from);
         foreach (IBeginDragHandler handler in from.GetComponents<IBeginDragHandler>())
         {
             handler.OnBeginDrag(data);
         }
+        data.pointerCurrentRaycast = new RaycastResult { gameObject = FindObject(to) };
         foreach (IDragHandler handler in from.GetComponents<IDragHandler>())
         {
             handler.OnDrag(data);
