@@ -210,35 +210,25 @@ public static class GamePlayer
     static void Drag(GameObject from, string to)
     {
         PointerEventData data = Pointer(from);
-        foreach (IBeginDragHandler handler in from.GetComponents<IBeginDragHandler>())
-        {
-            handler.OnBeginDrag(data);
-        }
+        Send<IBeginDragHandler>(from, handler => handler.OnBeginDrag(data));
         data.pointerCurrentRaycast = new RaycastResult { gameObject = FindObject(to) };
-        foreach (IDragHandler handler in from.GetComponents<IDragHandler>())
-        {
-            handler.OnDrag(data);
-        }
-        foreach (IEndDragHandler handler in from.GetComponents<IEndDragHandler>())
-        {
-            handler.OnEndDrag(data);
-        }
+        Send<IDragHandler>(from, handler => handler.OnDrag(data));
+        Send<IEndDragHandler>(from, handler => handler.OnEndDrag(data));
     }
 
     static void Click(GameObject target)
     {
         PointerEventData data = Pointer(target);
-        foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
+        Send<IPointerDownHandler>(target, handler => handler.OnPointerDown(data));
+        Send<IPointerUpHandler>(target, handler => handler.OnPointerUp(data));
+        Send<IPointerClickHandler>(target, handler => handler.OnPointerClick(data));
+    }
+
+    static void Send<T>(GameObject target, Action<T> call)
+    {
+        foreach (T handler in target.GetComponents<T>())
         {
-            handler.OnPointerDown(data);
-        }
-        foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>())
-        {
-            handler.OnPointerUp(data);
-        }
-        foreach (IPointerClickHandler handler in target.GetComponents<IPointerClickHandler>())
-        {
-            handler.OnPointerClick(data);
+            call(handler);
         }
     }
 
