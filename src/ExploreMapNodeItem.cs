@@ -36,6 +36,7 @@ public class ExploreMapNodeItem : MonoBehaviour, IPointerDownHandler,IPointerUpH
     public void Setup(MapNode node)
     {
         m_curNode = node;
+        iconBtn.onClick.AddListener(OnClickNode);
 
         if (m_curNode.Unknown)
         {
