@@ -36,7 +36,6 @@ public class ExploreMapNodeItem : MonoBehaviour, IPointerDownHandler,IPointerUpH
     public void Setup(MapNode node)
     {
         m_curNode = node;
-        iconBtn.onClick.AddListener(OnClickNode);
 
         if (m_curNode.Unknown)
         {

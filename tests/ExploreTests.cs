@@ -29,11 +29,11 @@ static class Explore
         return (MapNode)typeof(ExploreMapNodeItem).GetField("m_curNode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
     }
 
-    /// <summary>The node's icon button on the map (node items are made in the graph's order).</summary>
+    /// <summary>What the node's icon button on the map does.</summary>
     public static void Click(int node)
     {
         int k = Array.FindIndex(Object.FindObjectsOfType<ExploreMapNodeItem>(), item => NodeOf(item).Index == node);
-        Game.Run("click nodeTmpl(Clone)/iconBtn#" + k, "frames 60");
+        Game.Run("call ExploreMapNodeItem#" + k + ".OnClickNode", "frames 60");
     }
 
     /// <summary>Start the fight with an empty board: lost at once, the map returns 2.5 s later.</summary>
