@@ -7,15 +7,23 @@ namespace UnityEngine
         const float FieldOfView = 60f;
         internal const float NearClipPlane = 0.3f;
 
+        // Every camera made, so main need not search the whole world each call (Unity keeps it at hand).
+        static readonly System.Collections.Generic.List<Camera> s_cameras = new System.Collections.Generic.List<Camera>();
+
+        public Camera()
+        {
+            s_cameras.RemoveAll(c => c.m_destroyed);
+            s_cameras.Add(this);
+        }
+
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
         {
             get
             {
-                foreach (Object o in FindObjectsOfType(typeof(Camera)))
+                foreach (Camera cam in s_cameras)
                 {
-                    Camera cam = (Camera)o;
-                    if (cam.enabled && cam.gameObject.tag == "MainCamera")
+                    if (!cam.m_destroyed && !cam.gameObject.m_isAsset && cam.enabled && cam.gameObject.activeInHierarchy && cam.gameObject.tag == "MainCamera")
                         return cam;
                 }
                 return null;
