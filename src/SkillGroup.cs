@@ -62,12 +62,14 @@ public class SkillGroup
         {
             m_dynamicSkills[i].OnSkillClear();
         }
-        // Dynamic skills are dropped after clearing; static skills and buffs stay in their lists.
+        // Dynamic skills and buffs are dropped after clearing, so a cleared buff is not found (and
+        // cleared again) by the next AddBuff; static skills stay in their list.
         m_dynamicSkills.Clear();
         for (int i = 0; i < m_buffs.Count; i++)
         {
             m_buffs[i].Clear();
         }
+        m_buffs.Clear();
     }
 
     public bool ContainsSkill(string id)

@@ -36,7 +36,7 @@ static class Play
             StartEndless();
             if (afterWaveOne)
             {
-                Game.Run("call PlayerStatusUI.OnClickStartFightBtn", "frames 150");
+                Game.Run("call PlayerStatusUI.OnClickStartFightBtn", "frames 160");
             }
             int[] slots = pick();
             if (slots != null || i == 20)
