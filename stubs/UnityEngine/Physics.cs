@@ -48,23 +48,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class SphereCollider : Collider
-    {
-        [SerializeField]
-        float m_Radius = 0.5f;
-
-        public float radius
-        {
-            get { return m_Radius; }
-            set { m_Radius = value; }
-        }
-
-        internal override float SphereRadius
-        {
-            get { return m_Radius; }
-        }
-    }
-
     internal static class Physics
     {
         // Pairs that overlapped at the last check.
