@@ -14,7 +14,6 @@ namespace UnityEngine
         AudioClip m_clip;
         [SerializeField]
         bool m_Mute;
-        bool m_isPlaying;
 
         public AudioClip clip
         {
@@ -28,15 +27,9 @@ namespace UnityEngine
             set { m_Mute = value; }
         }
 
-        /// <summary>Playing since Play() with a clip; the blank clips have no length to run out.</summary>
-        public bool isPlaying
-        {
-            get { return m_isPlaying && m_clip != null; }
-        }
-
+        /// <summary>Nothing is heard.</summary>
         public void Play()
         {
-            m_isPlaying = true;
         }
 
         /// <summary>Nothing is heard and a one-shot does not change the source's state.</summary>
