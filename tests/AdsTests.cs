@@ -5,8 +5,6 @@ using Xunit;
 // banner and interstitial calls, through the stand-in ad service.
 public class AdsTests
 {
-    static BattleData Data => BattleMono.GetSystem<BaseBattleLogic>().BattleData;
-
     static bool OfferShown => UIManager.GetUI<PlayerStatusUI>().showADGroup.gameObject.activeSelf;
 
     [Fact]
@@ -16,20 +14,20 @@ public class AdsTests
         Game.Run("call StartUI.OnClickStartEndlessMode", "frames 200");
         for (int wave = 1; wave < 4; wave++)
         {
-            Assert.Equal(wave, Data.Wave);
+            Assert.Equal(wave, Endless.Data.Wave);
             Assert.False(OfferShown);
             Game.Run("call PlayerStatusUI.OnClickStartFightBtn", "frames 150");
         }
-        Assert.Equal(4, Data.Wave);
+        Assert.Equal(4, Endless.Data.Wave);
         Assert.True(OfferShown);
-        int gold = Data.Gold;
+        int gold = Endless.Data.Gold;
 
         Game.Run("call PlayerStatusUI.OnClickShowRewardAds", "frames 2");
 
-        Assert.InRange(Data.Gold - gold, 3, 5);
-        Assert.Equal(Data.Gold.ToString(), UIManager.GetUI<PlayerStatusUI>().coinTxt.text);
+        Assert.InRange(Endless.Data.Gold - gold, 3, 5);
+        Assert.Equal(Endless.Data.Gold.ToString(), UIManager.GetUI<PlayerStatusUI>().coinTxt.text);
         Assert.False(OfferShown);
-        Assert.False(Data.NeedShowAD);
+        Assert.False(Endless.Data.NeedShowAD);
     }
 
     [Fact]
@@ -46,7 +44,7 @@ public class AdsTests
         // The resumed wave 4 waits before the new start's first video has loaded.
         Game.Run("call StartUI.OnClickStartEndlessMode", "frames 200");
 
-        Assert.Equal(4, Data.Wave);
+        Assert.Equal(4, Endless.Data.Wave);
         Assert.True(OfferShown);
     }
 
@@ -62,11 +60,11 @@ public class AdsTests
         Game.Run("frames 2");
         TraderUI ui = UIManager.GetUI<TraderUI>();
         Assert.True(ui.showADGroup.gameObject.activeSelf);
-        int gold = Data.Gold;
+        int gold = Endless.Data.Gold;
 
         Game.Run("call TraderUI.OnClickShowRewardAds", "frames 5");
 
-        Assert.InRange(Data.Gold - gold, 3, 5);
+        Assert.InRange(Endless.Data.Gold - gold, 3, 5);
         Assert.False(ui.showADGroup.gameObject.activeSelf);
         // The next video has loaded meanwhile; the trader does not offer it again.
         Assert.True(Ads.IsRewardLoaded);

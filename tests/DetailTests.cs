@@ -41,8 +41,8 @@ public class DetailTests
         Assert.Equal(gladiator, Shown(UIManager.GetUI<RoleDetailUI>()));
 
         // An enemy shows its own stats: the wave scaled the Priest's health.
-        int e = Play.Grids.EnemyGrids.FindIndex(g => g.Item != null);
-        Role priest = (Role)Play.Grids.EnemyGrids[e].Item;
+        int e = Endless.Grids.EnemyGrids.FindIndex(g => g.Item != null);
+        Role priest = (Role)Endless.Grids.EnemyGrids[e].Item;
         Game.Run($"click EnemyGrid_{e}");
         Assert.StartsWith(TextManager.GetText("Role_Priest_Name") + " " + priest.GetProperty(PropertyType.Health) + " ", Shown(UIManager.GetUI<RoleDetailUI>()));
         Assert.NotEqual(180, priest.GetProperty(PropertyType.Health));

@@ -4,15 +4,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Endless;
 
 /// <summary>
 /// Endless-mode play through the player's commands, shared by the fight and detail tests.
 /// </summary>
 static class Play
 {
-    public static BaseBattleLogic Logic => BattleMono.GetSystem<BaseBattleLogic>();
-    public static BattleData Data => Logic.BattleData;
-    public static GridSystem Grids => BattleMono.GetSystem<GridSystem>();
 
     /// <summary>
     /// A new player in endless mode, shop open. The engine's generator is seeded so the waves are
@@ -120,7 +118,7 @@ public class FightTests
     {
         Role glad = Play.Place(Play.StartOffering(() => Play.SlotOf("Gladiator"))[0], 12);
         Assert.Equal(new Vector3(2, 0.5f, 2), glad.Model.transform.position);
-        Role priest = Play.Logic.EnemyRoles.Single();
+        Role priest = Endless.Logic.EnemyRoles.Single();
         float power = 0, health = priest.GetPropertyDynamic(PropertyType.Health);
         int hits = 0, skillHits = 0;
         bool walked = false, barShown = false;
@@ -149,14 +147,14 @@ public class FightTests
         Assert.Contains(Object.FindObjectsOfType<DamageStatisticItem>(), i => i.nameTxt.text == TextManager.GetText("Role_Gladiator_Name") && int.Parse(i.valueTxt.text) > 0);
 
         // The banner, then HP lost by the enemy levels left, 1 exp (level 2), wave income 2 and 1 for a win.
-        bool won = Play.Data.LastWin;
+        bool won = Endless.Data.LastWin;
         Assert.Equal(won, UIManager.GetUI<RoundResultUI>().winGroup.activeSelf);
-        Assert.Equal((won ? 30 : 29, 1, 2, won ? 3 : 2), (Play.Data.Hp, Play.Data.Exp, Play.Data.Level, Play.Data.Gold));
-        Assert.Contains("hpTxt: " + Play.Data.Hp, Game.Run("show"));
+        Assert.Equal((won ? 30 : 29, 1, 2, won ? 3 : 2), (Endless.Data.Hp, Endless.Data.Exp, Endless.Data.Level, Endless.Data.Gold));
+        Assert.Contains("hpTxt: " + Endless.Data.Hp, Game.Run("show"));
 
         // 2.5 s later the next wave: the Gladiator is back on its slot, whole, the dead Priest gone.
         Game.Run("frames 80");
-        Assert.Equal((2, eBattleStage.Wait), (Play.Data.Wave, Play.Logic.CurrentStage));
+        Assert.Equal((2, eBattleStage.Wait), (Endless.Data.Wave, Endless.Logic.CurrentStage));
         Assert.Equal(TextManager.GetText("UI_NewTurn"), UIManager.GetUI<FightStartUI>().infoTxt.text);
         Assert.Equal((new Vector3(2, 0.5f, 2), 250f), (glad.Model.transform.position, glad.GetPropertyDynamic(PropertyType.Health)));
         Assert.Null(priest.Model);
@@ -167,18 +165,18 @@ public class FightTests
     {
         Play.StartEndless();
         (bool canReap, GameObject model, bool active, float sunk)? reaped = null;
-        while (reaped == null && Play.Data.Wave <= 8)
+        while (reaped == null && Endless.Data.Wave <= 8)
         {
             var dying = new Dictionary<Role, (GameObject model, float y)>();
             Play.BuyAndPlaceAll();
             Play.Fight(() =>
             {
-                foreach (Role r in Play.Logic.DyingRoles)
+                foreach (Role r in Endless.Logic.DyingRoles)
                 {
                     dying.TryAdd(r, (r.Model, r.Model.transform.position.y));
                 }
-                Role gone = dying.Keys.FirstOrDefault(r => !Play.Logic.DyingRoles.Contains(r));
-                if (reaped == null && gone != null && Play.Logic.CurrentStage == eBattleStage.Attack)
+                Role gone = dying.Keys.FirstOrDefault(r => !Endless.Logic.DyingRoles.Contains(r));
+                if (reaped == null && gone != null && Endless.Logic.CurrentStage == eBattleStage.Attack)
                 {
                     var (model, y) = dying[gone];
                     reaped = (gone.CanReap, gone.Model, model.activeSelf, y - model.transform.position.y);
@@ -200,11 +198,11 @@ public class FightTests
         var gold = new List<int>();
         while (!UIManager.CheckUI<BattleResultUI>())
         {
-            int hp = Play.Data.Hp, levels = Play.Logic.EnemyRoles.Sum(r => r.Config.Level);
+            int hp = Endless.Data.Hp, levels = Endless.Logic.EnemyRoles.Sum(r => r.Config.Level);
             // With an empty board the round is lost at once: HP falls by the levels of the enemies.
             Game.Run("call PlayerStatusUI.OnClickStartFightBtn", "frames 50");
-            Assert.Equal(Math.Max(0, hp - levels), Play.Data.Hp);
-            gold.Add(Play.Data.Gold);
+            Assert.Equal(Math.Max(0, hp - levels), Endless.Data.Hp);
+            gold.Add(Endless.Data.Gold);
             Game.Run("frames 70");
         }
         // Gold: wave income (2, 3 from wave 5), interest (a tenth) and lose streak (1, 2, 3).
@@ -214,7 +212,7 @@ public class FightTests
 
         Game.Run("call BattleResultUI.OnClickRestartBtn", "frames 200");
         Assert.False(UIManager.CheckUI<BattleResultUI>());
-        Assert.Equal((30, 1, 1, eBattleStage.Wait), (Play.Data.Hp, Play.Data.Wave, Play.Data.Gold, Play.Logic.CurrentStage));
+        Assert.Equal((30, 1, 1, eBattleStage.Wait), (Endless.Data.Hp, Endless.Data.Wave, Endless.Data.Gold, Endless.Logic.CurrentStage));
     }
 
     [Fact]
@@ -225,7 +223,7 @@ public class FightTests
         GameDataManager.Instance.BaseSaveData.endlessMaxLevel = 2;
         Game.Run("call StartUI.OnClickStartEndlessMode", "frames 200");
         Game.Run("call PlayerStatusUI.OnClickStartFightBtn", "frames 120");
-        Assert.Equal((2, false), (Play.Data.Wave, UIManager.CheckUI<BattleResultUI>()));
+        Assert.Equal((2, false), (Endless.Data.Wave, UIManager.CheckUI<BattleResultUI>()));
         Game.Run("call PlayerStatusUI.OnClickStartFightBtn", "frames 120");
         var result = UIManager.GetUI<BattleResultUI>();
         Assert.Equal((true, "2"), (result.winGroup.gameObject.activeSelf, result.winTxt.text));

@@ -7,7 +7,6 @@ using Xunit;
 // Job 12: runs and base data kept as XML saves across starts.
 public class SaveRunTests
 {
-    static BattleData Battle => BattleMono.GetSystem<BaseBattleLogic>().BattleData;
 
     static string SaveFile(string type) => Path.Combine(Application.persistentDataPath, "saves", "phoenix." + type);
 
@@ -22,11 +21,11 @@ public class SaveRunTests
     {
         Game.Start();
         PlayEndlessRound();
-        var endless = (Battle.Wave, Battle.Hp, Battle.Gold, Battle.Exp);
+        var endless = (Endless.Data.Wave, Endless.Data.Hp, Endless.Data.Gold, Endless.Data.Exp);
         Assert.Equal(2, endless.Wave);
         Game.Restart();
         Game.Run("call StartUI.OnClickStartEndlessMode", "frames 150");
-        Assert.Equal(endless, (Battle.Wave, Battle.Hp, Battle.Gold, Battle.Exp));
+        Assert.Equal(endless, (Endless.Data.Wave, Endless.Data.Hp, Endless.Data.Gold, Endless.Data.Exp));
 
         Game.Restart();
         Game.Run("call StartUI.OnClickStartExploreMode", "frames 150");
@@ -38,7 +37,7 @@ public class SaveRunTests
         Explore.Fight();
         var map = Explore.Map.Nodes.Select(n => (n.Index, n.Deep, n.EventType, n.Unknown, n.EventInfoID, Explore.Stars(n))).ToList();
         var edges = Explore.Map.Edges.Select(e => (e.Index, e.From, e.To)).ToList();
-        int hp = Battle.Hp;
+        int hp = Endless.Data.Hp;
 
         Game.Restart();
         Game.Run("call StartUI.OnClickStartExploreMode", "frames 150");
@@ -48,7 +47,7 @@ public class SaveRunTests
         Assert.Equal(edges, Explore.Map.Edges.Select(e => (e.Index, e.From, e.To)));
         Assert.Equal(second.Index, Explore.System.CurNodeIndex);
         Assert.Equal(new[] { first.Index, second.Index }, Explore.System.ExploredNodes);
-        Assert.Equal(hp, Battle.Hp);
+        Assert.Equal(hp, Endless.Data.Hp);
         var next = Explore.Map.GetEdgesByNode(second.Index).Select(e => e.To).ToList();
         foreach (ExploreMapNodeItem item in UnityEngine.Object.FindObjectsOfType<ExploreMapNodeItem>())
         {
