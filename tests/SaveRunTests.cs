@@ -7,7 +7,6 @@ using Xunit;
 // Job 12: runs and base data kept as XML saves across starts.
 public class SaveRunTests
 {
-
     static string SaveFile(string type) => Path.Combine(Application.persistentDataPath, "saves", "phoenix." + type);
 
     /// <summary>One endless round lost with an empty board; the result is saved.</summary>
