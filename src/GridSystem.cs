@@ -447,14 +447,7 @@ public class GridSystem : Aspect, IStart, IDestroy
                 Role role = new Role();
                 role.OnInit(ConfigManager.GetConfigByID<RoleCfg>(preID));
                 //卡牌需要重新生成新的
-                if (item is KeepGrid)
-                {
-                    item.OnItemInit(role);
-                }
-                else
-                {
-                    item.Item = role;
-                }
+                item.OnItemInit(role);
                 return config;
             }
             return null;

@@ -42,6 +42,16 @@ static class Explore
         Game.Run("call PlayerStatusUI.OnClickStartFightBtn", "frames 120");
     }
 
+    /// <summary>Start a fight with roles on the board and wait until the map returns.</summary>
+    public static void FightUntilTheMapReturns()
+    {
+        Game.Run("call PlayerStatusUI.OnClickStartFightBtn");
+        for (int i = 0; i < 50 && !UIManager.GetUI<ExploreMapUI>().Frame.gameObject.activeSelf; i++)
+        {
+            Game.Run("frames 30");
+        }
+    }
+
     public static int Stars(MapNode node)
     {
         return node.EventType == ExploreEventTypes.Fight ? node.EnemyCreateData.Sum(e => e.Star) : 0;
@@ -185,6 +195,39 @@ public class ExploreTests
     }
 
     [Fact]
+    public void DialogDowngradesABoardRoleOnItsSlotAndInTheSave()
+    {
+        Explore.Begin();
+        object[] shown = null;
+        MsgManager.Instance.AddObserver("ExploreDialogResult", msg => shown = msg);
+        // The warrior's second choice up- or downgrades a role: the player restarts the mode until
+        // the first dialog a route can reach (after the two fights) is the warrior's, and the
+        // choice downgrades the Knight_2 on the board.
+        while (shown == null || (DialogResTypes)shown[1] != DialogResTypes.DowngradeRandomRole)
+        {
+            Game.Run("call ExploreMapUI.OnClickSettingBtn", "call SettingUI.OnClickRestart", "frames 150");
+            List<MapNode> route = Explore.Routes().FirstOrDefault(r => r[2].EventInfoID == "Dialog_Warrior");
+            if (route != null)
+            {
+                Explore.Click(route[0].Index);
+                Explore.Fight();
+                Explore.Click(route[1].Index);
+                BattleMono.GetSystem<ItemSystem>().AddItem(new BattleItem { itemType = BattleItemType.Role, itemID = "Knight_2", count = 1 });
+                Game.Run("frames 30", "drag Grid0 PlayerGrid_12", "frames 60");
+                Explore.FightUntilTheMapReturns();
+                Explore.Click(route[2].Index);
+                Game.Run("click Choice1", "frames 5");
+            }
+        }
+        Game.Run("call DialogUI.OnClickFinish", "frames 5");
+
+        Assert.Equal("Knight_1", Explore.Saves.Load<ExploreData>().BattleData.PlayerRoles[12]);
+        Game.Restart();
+        Game.Run("call StartUI.OnClickStartExploreMode", "frames 150");
+        Assert.Equal("Knight_1", ((Role)BattleMono.GetSystem<GridSystem>().PlayerGrids[12].Item).Config.ID);
+    }
+
+    [Fact]
     public void WonFightPaysTheNodeGold()
     {
         Explore.Begin();
@@ -194,11 +237,7 @@ public class ExploreTests
         BattleMono.GetSystem<ItemSystem>().AddItem(new BattleItem { itemType = BattleItemType.Role, itemID = "Paladin_3", count = 1 });
         Game.Run("frames 30", "drag Grid0 PlayerGrid_7", "frames 60");
         int gold = Explore.Logic.BattleData.Gold;
-        Game.Run("call PlayerStatusUI.OnClickStartFightBtn");
-        for (int i = 0; i < 50 && !UIManager.GetUI<ExploreMapUI>().Frame.gameObject.activeSelf; i++)
-        {
-            Game.Run("frames 30");
-        }
+        Explore.FightUntilTheMapReturns();
 
         Assert.True(Explore.Logic.BattleData.LastWin);
         BattleItem reward = Assert.Single(start.Rewards);

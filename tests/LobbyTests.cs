@@ -10,6 +10,9 @@ public class LobbyTests
 {
     static AudioManager Audio { get { return Singleton<AudioManager>.Instance; } }
 
+    /// <summary>The name of the clip the music source holds.</summary>
+    static string Music { get { return Ui.Field<AudioSource>(Audio, "m_musicSource").clip.name; } }
+
     [Fact]
     public void StartBootsToTheLobbyWithStartUIAndItsMusic()
     {
@@ -17,7 +20,7 @@ public class LobbyTests
 
         Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
         Assert.NotNull(UIManager.GetUI<StartUI>());
-        Assert.Equal("Eye of Forgiveness", Ui.Field<string>(Audio, "m_curPlayingMusic"));
+        Assert.Equal("Eye of Forgiveness", Music);
         // GameBase outlived the Start scene with the UI root and the audio sources it wired.
         Transform game = GameObject.Find("GameBase").transform;
         Assert.Same(game, UIManager.GetUI<StartUI>().transform.parent.parent.parent);
@@ -74,7 +77,7 @@ public class LobbyTests
         Game.Start();
         Game.Run("call StartUI.OnClickStartEndlessMode");
         Assert.Contains("100%", Ui.RunUntilLoaded("Battle"));
-        Assert.Equal("Kings Trailer", Ui.Field<string>(Audio, "m_curPlayingMusic"));
+        Assert.Equal("Kings Trailer", Music);
         Game.Run("call PlayerStatusUI.OnClickStartFightBtn", "frames 300");
         BattleData lost = BattleMono.GetSystem<BaseBattleLogic>().BattleData;
         Assert.True(lost.Wave == 2 && lost.Hp < 30);
@@ -92,7 +95,7 @@ public class LobbyTests
         Game.Run("call PlayerStatusUI.OnClickSettingBtn", "call SettingUI.OnClickReturnLobby");
         Assert.Contains("100%", Ui.RunUntilLoaded("Lobby"));
         Assert.NotNull(UIManager.GetUI<StartUI>());
-        Assert.Equal("Eye of Forgiveness", Ui.Field<string>(Audio, "m_curPlayingMusic"));
+        Assert.Equal("Eye of Forgiveness", Music);
 
         // The explore map's bar opens the same settings with the battle buttons.
         Game.Run("call StartUI.OnClickStartExploreMode");

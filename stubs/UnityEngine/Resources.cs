@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Resources and TextAsset. <Root>/<path>.txt is a TextAsset,
-// <Root>/<path>.prefab a GameObject template built from its description, anything else a blank
-// placeholder named after the path.
+// <Root>/<path>.prefab a GameObject template built from its description, <Root>/<path>.ogg a blank
+// AudioClip, anything else a blank placeholder named after the path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,7 +54,8 @@ namespace UnityEngine
             Type type = systemTypeInstance;
             string file = Path.Combine(Root, path);
             if (type == typeof(Object))
-                type = File.Exists(file + ".txt") ? typeof(TextAsset) : typeof(GameObject);
+                type = File.Exists(file + ".txt") ? typeof(TextAsset)
+                    : File.Exists(file + ".ogg") ? typeof(AudioClip) : typeof(GameObject);
             if (typeof(Component).IsAssignableFrom(type))
                 return ((GameObject)Load(path, typeof(GameObject))).GetComponent(type);
 
