@@ -1,13 +1,9 @@
 /// <summary>
-/// Localized texts from TextCfg, answered in the current language.
+/// Localized texts from TextCfg; nothing sets a language, so they are answered in cn, as
+/// LanguageType says.
 /// </summary>
 public class TextManager : Manager<TextManager>
 {
-    /// <summary>
-    /// cn unless set, as LanguageType says.
-    /// </summary>
-    public LanguageType Language { get; set; }
-
     public void InitializeManager(GameBase gameBase)
     {
         // Reads the text table at start so the first screen does not wait for it.
@@ -15,7 +11,7 @@ public class TextManager : Manager<TextManager>
     }
 
     /// <summary>
-    /// The text of id in the current language; an unknown id answers itself.
+    /// The cn text of id; an unknown id answers itself.
     /// </summary>
     public static string GetText(string id)
     {
@@ -24,6 +20,6 @@ public class TextManager : Manager<TextManager>
         {
             return id;
         }
-        return Instance.Language == LanguageType.en ? cfg.En : cfg.Cn;
+        return cfg.Cn;
     }
 }

@@ -112,14 +112,6 @@ public class UIManager : Manager<UIManager>
     private void Push(UIBase ui)
     {
         UIStack stack = m_stacks[ui.stackIndex];
-        // A full screen window closes every window below it in its stack.
-        if (ui.uiType == UIType.TypeFullScreen)
-        {
-            foreach (UInt32 id in stack.m_UIList.ToArray())
-            {
-                CloseUI(m_openUIs[id]);
-            }
-        }
         // Modal windows get a background behind them; only TypeModel closes on a click on it.
         if (ui.uiType == UIType.TypeModel || ui.uiType == UIType.TypeModelStay)
         {

@@ -37,24 +37,4 @@ public class ConfigTests
         Assert.Null(ConfigManager.GetConfigByID<TextCfg>(null));
         Assert.False(ConfigManager.CheckConfigByID<TextCfg>("0"));
     }
-
-    [Fact]
-    public void TextComesInTheCurrentLanguage()
-    {
-        var texts = TextManager.Instance;
-        var cfg = ConfigManager.GetConfigByID<TextCfg>("UI_Lock_Units");
-        Assert.NotEqual(cfg.Cn, cfg.En);
-        try
-        {
-            Assert.Equal(LanguageType.cn, texts.Language);
-            Assert.Equal(cfg.Cn, TextManager.GetText("UI_Lock_Units"));
-            texts.Language = LanguageType.en;
-            Assert.Equal(cfg.En, TextManager.GetText("UI_Lock_Units"));
-            Assert.Equal("No_Such_Text", TextManager.GetText("No_Such_Text"));
-        }
-        finally
-        {
-            texts.Language = LanguageType.cn;
-        }
-    }
 }

@@ -39,8 +39,6 @@ namespace UnityEngine
 
         [SerializeField]
         string m_states = "";
-        [SerializeField]
-        float m_speed = 1f;
         readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
 
         State m_current;
@@ -62,12 +60,6 @@ namespace UnityEngine
             }
         }
 
-        public float speed
-        {
-            get { return m_speed; }
-            set { m_speed = value; }
-        }
-
         public void SetFloat(string name, float value)
         {
             m_floats[name] = value;
@@ -80,7 +72,7 @@ namespace UnityEngine
         }
 
         /// <summary>(Re)starts the named state at time 0; an unknown name is ignored.</summary>
-        public void Play(string stateName)
+        void Play(string stateName)
         {
             foreach (State s in Parse(m_states))
             {
@@ -129,7 +121,7 @@ namespace UnityEngine
             State s = Current();
             if (s == null)
                 return;
-            m_time = Mathf.Min(m_time + deltaTime * m_speed, s.length);
+            m_time = Mathf.Min(m_time + deltaTime, s.length);
             int play = m_playCount;
             while (m_fired < s.events.Count && s.events[m_fired].time <= m_time)
             {

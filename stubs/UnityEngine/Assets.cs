@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: blank art assets (Sprite, Texture2D, Material, Shader) and
 // AssetBundle. No pixels are kept; a blank asset only carries its name and the values set on it.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -18,28 +17,15 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>No pixels are kept, so the size is not either.</summary>
     public sealed class Texture2D : Object
     {
-        readonly int m_width = 1, m_height = 1;
-
         public Texture2D(int width, int height)
         {
-            m_width = width;
-            m_height = height;
         }
 
         internal Texture2D()
         {
-        }
-
-        public int width
-        {
-            get { return m_width; }
-        }
-
-        public int height
-        {
-            get { return m_height; }
         }
 
         /// <summary>A blank texture: every sample is clear (0, 0, 0, 0).</summary>
@@ -67,7 +53,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
         [SerializeField]
         Shader m_shader;
 
@@ -90,15 +75,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Nothing is rendered, so nothing reads the value.</summary>
         public void SetFloat(string name, float value)
         {
-            m_floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            m_floats.TryGetValue(name, out float value);
-            return value;
         }
     }
 

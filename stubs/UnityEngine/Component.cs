@@ -29,11 +29,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_gameObject.GetComponents<T>();

@@ -10,8 +10,8 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        /// <summary>Time.deltaTime of one frame.</summary>
-        public static float FrameStep { get; set; } = 1f / 30f;
+        // Time.deltaTime of one frame.
+        const float FrameStep = 1f / 30f;
 
         /// <summary>Set by Application.Quit().</summary>
         public static bool QuitRequested
@@ -23,7 +23,7 @@ namespace UnityEngine
         static readonly List<Object> s_objects = new List<Object>();
         static readonly List<GameObject> s_gameObjects = new List<GameObject>();
         static readonly List<Component> s_components = new List<Component>();
-        static readonly List<KeyValuePair<Object, float>> s_pendingDestroy = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> s_pendingDestroy = new List<Object>();
 
         // Scene builds and Instantiate wake their objects only once they are complete.
         static int s_deferDepth;
@@ -55,7 +55,7 @@ namespace UnityEngine
 
         static void RunFrame()
         {
-            Time.deltaTime = FrameStep * Time.timeScale;
+            Time.deltaTime = FrameStep;
             Time.time += Time.deltaTime;
             Time.frameCount++;
 
@@ -304,19 +304,19 @@ namespace UnityEngine
 
         // ---- destruction ----
 
-        internal static void ScheduleDestroy(Object obj, float time)
+        internal static void ScheduleDestroy(Object obj)
         {
-            s_pendingDestroy.Add(new KeyValuePair<Object, float>(obj, time));
+            s_pendingDestroy.Add(obj);
         }
 
         static void DestroyDue()
         {
-            KeyValuePair<Object, float>[] due = s_pendingDestroy.FindAll(p => p.Value <= Time.time).ToArray();
-            s_pendingDestroy.RemoveAll(p => p.Value <= Time.time);
-            foreach (KeyValuePair<Object, float> p in due)
+            Object[] due = s_pendingDestroy.ToArray();
+            s_pendingDestroy.Clear();
+            foreach (Object obj in due)
             {
-                if (!p.Key.m_destroyed)
-                    DestroyNow(p.Key, true);
+                if (!obj.m_destroyed)
+                    DestroyNow(obj, true);
             }
         }
 

@@ -86,22 +86,12 @@ namespace UnityEngine
 
         // ---- Destroy ----
 
+        /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj)
-        {
-            Destroy(obj, 0f);
-        }
-
-        /// <summary>Takes effect at the end of the frame, or once t seconds have passed.</summary>
-        public static void Destroy(Object obj, float t)
         {
             if (IsDead(obj))
                 return;
-            Engine.ScheduleDestroy(obj, Time.time + t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            DestroyImmediate(obj, false);
+            Engine.ScheduleDestroy(obj);
         }
 
         /// <summary>Prefab templates are only destroyed with allowDestroyingAssets.</summary>

@@ -9,19 +9,11 @@ namespace UnityEngine
     {
         [SerializeField]
         bool m_Enabled = true;
-        [SerializeField]
-        bool m_IsTrigger;
 
         public bool enabled
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public bool isTrigger
-        {
-            get { return m_IsTrigger; }
-            set { m_IsTrigger = value; }
         }
 
         /// <summary>Radius of the sphere that stands for the collider's shape.</summary>

@@ -42,7 +42,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save()
+        static void Save()
         {
             var sb = new StringBuilder();
             foreach (var pair in Values)

@@ -24,7 +24,7 @@ namespace UnityEngine
             get { return new Quaternion(0f, 0f, 0f, 1f); }
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 n = axis.normalized;
             float half = angle * Mathf.Deg2Rad * 0.5f;
@@ -90,10 +90,6 @@ namespace UnityEngine
                     ez = 0f;
                 }
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-            }
-            set
-            {
-                this = Euler(value);
             }
         }
 

@@ -16,11 +16,6 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public Rect(Vector2 position, Vector2 size)
-            : this(position.x, position.y, size.x, size.y)
-        {
-        }
-
         public Vector2 size
         {
             get { return new Vector2(width, height); }

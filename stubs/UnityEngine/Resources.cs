@@ -33,8 +33,8 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>Stand-in extra: the folder that plays Unity's Resources folder.</summary>
-        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        // The folder that plays Unity's Resources folder.
+        static readonly string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 

@@ -5,8 +5,7 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
+        internal static int frameCount { get; set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         internal static void Reset()
@@ -14,7 +13,6 @@ namespace UnityEngine
             deltaTime = 0f;
             time = 0f;
             frameCount = 0;
-            timeScale = 1f;
             fixedDeltaTime = 0.02f;
         }
     }

@@ -73,16 +73,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, point);
@@ -126,7 +116,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_parent; }
-            set { SetParent(value, true); }
         }
 
         public int childCount

@@ -20,13 +20,10 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdLoaded;
 
-        public string AdUnitId { get; private set; }
-
         private bool destroyed;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
-            AdUnitId = adUnitId;
         }
 
         public void LoadAd(AdRequest request)

@@ -19,15 +19,12 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public string AdUnitId { get; private set; }
-
         private bool loaded;
 
         private bool destroyed;
 
         public InterstitialAd(string adUnitId)
         {
-            AdUnitId = adUnitId;
         }
 
         public void LoadAd(AdRequest request)

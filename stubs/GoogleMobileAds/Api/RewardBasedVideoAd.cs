@@ -8,12 +8,10 @@ namespace GoogleMobileAds.Api
 {
     public class RewardBasedVideoAd
     {
-        /// <summary>
-        /// The reward item an ad unit is set up with; the game only checks that one arrives.
-        /// </summary>
-        public const string RewardType = "coin";
+        // The reward item an ad unit is set up with; the game only checks that one arrives.
+        private const string RewardType = "coin";
 
-        public const double RewardAmount = 1;
+        private const double RewardAmount = 1;
 
         private static RewardBasedVideoAd instance;
 
@@ -45,8 +43,6 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public string AdUnitId { get; private set; }
-
         private bool loaded;
 
         private RewardBasedVideoAd()
@@ -55,7 +51,6 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            AdUnitId = adUnitId;
             MobileAdsEventExecutor.ExecuteInUpdate(() =>
             {
                 loaded = true;

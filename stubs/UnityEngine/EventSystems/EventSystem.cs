@@ -54,7 +54,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get { return s_current; }
-            set { s_current = value; }
         }
 
         protected virtual void OnEnable()
@@ -88,9 +87,6 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }
-
-        /// <summary>Screen position of the pointer.</summary>
-        public Vector2 position { get; set; }
 
         public RaycastResult pointerCurrentRaycast { get; set; }
     }

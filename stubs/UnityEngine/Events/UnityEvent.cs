@@ -18,11 +18,6 @@ namespace UnityEngine.Events
             m_listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_listeners.Remove(call);
-        }
-
         public void RemoveAllListeners()
         {
             m_listeners.Clear();
@@ -44,11 +39,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             m_listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_listeners.Remove(call);
         }
 
         public void RemoveAllListeners()

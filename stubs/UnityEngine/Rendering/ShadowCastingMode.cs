@@ -1,12 +1,8 @@
-// Stand-in for the Unity engine: UnityEngine.Rendering. The scripts import the namespace; nothing
-// is rendered here, so it only holds the renderer's shadow setting.
+// Stand-in for the Unity engine: UnityEngine.Rendering. The scripts import the namespace but name
+// none of its members; nothing is rendered here, so the one type it holds has no values.
 namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode
     {
-        Off,
-        On,
-        TwoSided,
-        ShadowsOnly,
     }
 }

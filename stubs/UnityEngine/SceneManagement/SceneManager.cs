@@ -9,16 +9,10 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         internal string m_name;
-        internal int m_buildIndex;
 
         public string name
         {
             get { return m_name; }
-        }
-
-        public int buildIndex
-        {
-            get { return m_name == null ? -1 : m_buildIndex; }
         }
     }
 
@@ -58,11 +52,6 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>Progress rises to 0.9; the switch waits for allowSceneActivation.</summary>
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return Request(IndexOf(sceneName), new AsyncOperation());
-        }
-
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             return Request(sceneBuildIndex, new AsyncOperation());
@@ -126,7 +115,7 @@ namespace UnityEngine.SceneManagement
         {
             KeyValuePair<string, Action> entry = s_buildList[r.index];
             Engine.UnloadSceneObjects();
-            s_active = new Scene { m_name = entry.Key, m_buildIndex = r.index };
+            s_active = new Scene { m_name = entry.Key };
             Engine.Build(entry.Value ?? (() => { }), false, true);
             if (r.operation != null)
             {

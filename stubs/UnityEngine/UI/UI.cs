@@ -49,12 +49,6 @@ namespace UnityEngine.UI
             set { m_Text = value ?? ""; }
         }
 
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set { m_FontSize = value; }
-        }
-
         /// <summary>A plain estimate: wide (CJK) characters a font size across, others half.</summary>
         public virtual float preferredWidth
         {
