@@ -357,8 +357,7 @@ public class BaseBattleLogic : Aspect, IUpdate, IStart, IDestroy
             }
 
             // Each card ID appears as many times as its pool count, so draws are weighted by
-            // remaining copies; an empty tier pool makes Random.Range return 0 and the indexing
-            // throw.
+            // remaining copies; an empty tier pool leaves the slot empty.
             List<string> list = new List<string>();
             foreach (var item in BattleData.CardPool[resultQulity].Keys)
             {
@@ -368,7 +367,7 @@ public class BaseBattleLogic : Aspect, IUpdate, IStart, IDestroy
                 }
             }
 
-            string id = list[UnityEngine.Random.Range(0, list.Count)];
+            string id = list.Count > 0 ? list[UnityEngine.Random.Range(0, list.Count)] : null;
             BattleData.Shops[i] = id;
 
           

@@ -30,6 +30,8 @@ public class BaseBuff
             var effectHandler = (EffectHandler_Follow)BattleMono.GetSystem<EffectSystem>()
                 .NewEffect(effect, role.Model.transform.position + new Vector3(0, 1, 0), role.Model.transform.rotation);
 
+            if (VFX != null)
+                VFX.GetComponent<EffectHandler>().IsRemoved = true;
             VFX = effectHandler.gameObject;
             effectHandler.Node = role.Model.transform;
         }

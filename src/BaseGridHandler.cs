@@ -90,13 +90,12 @@ public class BaseGridHandler : MonoBehaviour ,IBeginDragHandler,IEventSystemHand
                     gridHandler.Grid.OnGridEnter(Grid);
                 }
 
-                Singleton<MsgManager>.Instance.SendMessage("BattleHideGrid");
-                Singleton<MsgManager>.Instance.SendMessage("BattleClearCheckGrid");
-
 
                 m_isDragging = false;
                 m_lastGridHandler = null;
             }
+            Singleton<MsgManager>.Instance.SendMessage("BattleHideGrid");
+            Singleton<MsgManager>.Instance.SendMessage("BattleClearCheckGrid");
         }
     }
 

@@ -59,6 +59,7 @@ public class BattleGrid : BaseGrid
         if (Item != null)
         {
             object itemLast = Item;
+            grid.OnItemExit();
             this.OnItemExit();
 
             // Turning a battle role back into a reserve entry needs a card at this slot's
@@ -128,12 +129,13 @@ public class BattleGrid : BaseGrid
         if (ConfigManager.CheckConfigByID<RoleCfg>(nextID))
         {
             // This slot is always first, so with two more equal roles grids[1] and grids[2] are
-            // the others.
+            // the others; a role still flying to its slot has no model yet and waits for its own
+            // landing.
             List<BaseGrid> grids = new List<BaseGrid>();
             grids.Add(this);
             foreach (var g in BattleMono.GetSystem<GridSystem>().PlayerGrids)
             {
-                if (g.Item != null && g != this)
+                if (g.Item != null && g != this && ((Role)g.Item).Model != null)
                 {
                     if (((Role)g.Item).Config.ID == role.Config.ID)
                     {

@@ -8,7 +8,7 @@ public class Decapitation : ActionSkill
         base.OnSkillStart();
         m_target = Role.PropertyGroup.Target;
         // UI部分报错：目标模型可能会被Destroy！！！
-        if (m_target.Model == null)
+        if (m_target != null && m_target.Model == null)
         {
             m_target = null;
         }

@@ -39,15 +39,17 @@ public class GroupFate : BaseSkill
         // Starts at 1 to count this role itself.
         int teamCount = 1;
         int valueLevel = -1;
+        List<string> classes = new List<string> { Role.Config.Class };
 
         List<Role> friendRoles = BattleMono.GetSystem<BaseBattleLogic>().GetFriendRoles(Role.Camp);
         foreach (var item in friendRoles)
         {
-            // Allies of the same Class are skipped, so duplicates of one character add nothing;
-            // the caster's own Class is also excluded.
-            if (item.Config.Class != Role.Config.Class
+            // Each Class counts once, so duplicates of one character add nothing; the caster's own
+            // Class is already counted.
+            if (!classes.Contains(item.Config.Class)
                 && item.SkillGroup.ContainsSkill(Config.ID))
             {
+                classes.Add(item.Config.Class);
                 teamCount++;
             }
         }

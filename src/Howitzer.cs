@@ -8,6 +8,7 @@ public class Howitzer : ActionSkill
         base.OnSkillActive();
 
         Role target = Role.PropertyGroup.Target;
+        if (target == null) return;
 
         RangePrj prj = (RangePrj)BattleMono.GetSystem<ProjectileSystem>().AddProjectile(ePrjType.RangePrj, Values[0], Role.Model.transform);
 

@@ -77,7 +77,7 @@ public class MapSystem : Aspect
     /// </summary>
     public void BindRole(Role role)
     {
-        if (role.MapNode >= 0)
+        if (role.MapNode >= 0 && m_navGraph.GetNode(role.MapNode).ExtraInfo == role)
         {
 
             m_navGraph.GetNode(role.MapNode).ExtraInfo = null;
@@ -92,7 +92,7 @@ public class MapSystem : Aspect
 
     public void BindRole(Role role, Vector3 position)
     {
-        if (role.MapNode >= 0)
+        if (role.MapNode >= 0 && m_navGraph.GetNode(role.MapNode).ExtraInfo == role)
         {
             m_navGraph.GetNode(role.MapNode).ExtraInfo = null;
         }
@@ -101,11 +101,12 @@ public class MapSystem : Aspect
     }
 
     /// <summary>
-    /// MapNode is kept, so a later bind clears this node again harmlessly.
+    /// MapNode is kept; a later bind or release clears the node only while it still holds this
+    /// role.
     /// </summary>
     public void ReleaseRole(Role role)
     {
-        if (role.MapNode >= 0)
+        if (role.MapNode >= 0 && m_navGraph.GetNode(role.MapNode).ExtraInfo == role)
         {
             m_navGraph.GetNode(role.MapNode).ExtraInfo = null;
         }

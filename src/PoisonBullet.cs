@@ -8,6 +8,7 @@ public class PoisonBullet : ActionSkill
 
         // Captured at cast; the hit handler rechecks it because it may die in flight.
         Role target = Role.PropertyGroup.Target;
+        if (target == null) return;
 
         RangePrj prj = (RangePrj)BattleMono.GetSystem<ProjectileSystem>().AddProjectile(ePrjType.RangePrj, Values[0], Role.Model.transform.position + new Vector3(0, 1, 0), Role.Model.transform.rotation);
         prj.Speed = 7;

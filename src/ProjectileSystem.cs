@@ -33,7 +33,7 @@ public class ProjectileSystem : Aspect, IStart, IUpdate
                 Poolable poolable = projectile.Projectile.GetComponent<Poolable>();
                 PoolManager.Enqueue(poolable);
                 //remove
-                m_projectileList[i] = m_projectileList[m_projectileList.Count - 1];
+                m_projectileList[i--] = m_projectileList[m_projectileList.Count - 1];
                 m_projectileList.RemoveAt(m_projectileList.Count - 1);
             }
             else

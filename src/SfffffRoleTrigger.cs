@@ -36,7 +36,7 @@ public class SfffffRoleTrigger : MonoBehaviour
     }
     private void Update()
     {
-        foreach(TestU a in ttt)
+        foreach(TestU a in ttt.ToArray())
         {
             a.Update();
         }
@@ -58,7 +58,7 @@ public class TestU
         {
             if(Count == 1)
             {
-                // Removes itself from ttt while the foreach in Update is walking that list.
+                // Removes itself from ttt; Update walks a copy of that list.
                 RoleTrigger.ttt.Remove(this);
                 Debug.Log("删除成功");
             }

@@ -163,6 +163,16 @@ public class ArrangeTests
         Assert.Null(Endless.Board(7));
         Assert.Null(b.Model);
         Assert.Empty(Endless.Logic.PlayerRoles);
+
+        // A board role dropped on another board role swaps with it; each keeps one life bar.
+        Game.Run("drag Grid1 PlayerGrid_7", "frames 15", "drag Grid" + Endless.Give(b.Config.ID) + " PlayerGrid_8", "frames 15");
+        Role c = Endless.Board(8);
+        Func<int> bars = () => Object.FindObjectsOfType<LifeBarInfo>().Count(l => l.gameObject.activeSelf && !l.IsRemoved);
+        int shown = bars();
+        Game.Run("drag PlayerGrid_7 PlayerGrid_8", "frames 15");
+        Assert.Equal((c, a), (Endless.Board(7), Endless.Board(8)));
+        Assert.Equal(new[] { a, c }, Endless.Logic.PlayerRoles.OrderBy(r => r == c));
+        Assert.Equal(shown, bars());
     }
 
     [Fact]

@@ -186,6 +186,13 @@ public class MergeTests
         // A level-2 role sells for 3.
         Game.Run("drag PlayerGrid_1 sellGroup", "frames 15");
         Assert.Equal(3, data.Gold);
+
+        // Two cards flying to the board at once: the first to land merges the second in flight.
+        Game.Run("drag Grid" + Endless.Give(x) + " PlayerGrid_9", "frames 15");
+        int first = Endless.Give(x), second = Endless.Give(x);
+        Game.Run("drag Grid" + first + " PlayerGrid_5", "drag Grid" + second + " PlayerGrid_6", "frames 15");
+        Assert.Equal(new[] { null, null, x2 }, new[] { 5, 6, 9 }.Select(i => data.PlayerRoles[i]));
+        Assert.Equal(new[] { Endless.Board(3), Endless.Board(9) }, Endless.Logic.PlayerRoles.Where(r => r.Config.ID == x2));
     }
 }
 
