@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 using UnityEngine;
@@ -97,7 +98,7 @@ public class ExploreMapNode
                 sb.Append(",");
                 sb.Append(data.Star);
                 sb.Append(",");
-                sb.Append(data.PropertyFix);
+                sb.Append(data.PropertyFix.ToString(CultureInfo.InvariantCulture));
                 sb.Append(",");
                 sb.Append(data.Position);
 
@@ -177,9 +178,9 @@ public class ExploreMapNode
             {
                 case ExploreEventTypes.Fight:
                     node.EnemyCreateData = new List<EnemyCreateData>();
-                    // Reverses SetFightExtraData. Every '|' part needs four ',' fields, or subs[3]
-                    // throws.
-                    string[] substrs = extraStrData.Split('|');
+                    // Reverses SetFightExtraData. Every non-empty '|' part needs four ',' fields, or
+                    // subs[3] throws.
+                    string[] substrs = extraStrData.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int j = 0; j < substrs.Length; j++)
                     {
                         var subs = substrs[j].Split(',');
@@ -187,7 +188,7 @@ public class ExploreMapNode
                         {
                             Name = subs[0],
                             Star = int.Parse(subs[1]),
-                            PropertyFix = float.Parse(subs[2]),
+                            PropertyFix = float.Parse(subs[2], CultureInfo.InvariantCulture),
                             Position = int.Parse(subs[3])
                         };
                         node.EnemyCreateData.Add(data);
@@ -198,7 +199,7 @@ public class ExploreMapNode
                     if (extraStrData2 != null)
                     {
                         node.Rewards = new List<BattleItem>();
-                        var subs = extraStrData2.Split('|');
+                        var subs = extraStrData2.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                         for (int j = 0; j < subs.Length; j++)
                         {
                             var strs = subs[j].Split(',');

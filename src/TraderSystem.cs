@@ -31,17 +31,16 @@ public class TraderSystem : Aspect
             int price = Mathf.RoundToInt(item.Price * m_priceFix);
             if (battle.CheckCoin(price))
             {
-                // itemID is not set here, so a Role item bought from the trader adds a role with a
-                // null ID.
                 var newItem = new BattleItem()
                 {
                     itemType = item.Type,
+                    itemID = item.ID,
                     count = item.Count,
                 };
                 Container.GetAspect<ItemSystem>().AddItem(newItem);
                 // Coins are taken after the item is applied.
                 battle.RemoveCoin(price);
-                MsgManager.Instance.SendMessage("消耗金币", item.Count);
+                MsgManager.Instance.SendMessage("消耗金币", price);
                 m_curItems[index] = null;
                 MsgManager.Instance.SendMessage("ExploreTraderBuy", index);
             }

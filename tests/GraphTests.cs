@@ -120,6 +120,16 @@ public class GraphTests
     }
 
     [Fact]
+    public void ClonedNavNodeKeepsItsPositionAndExtraInfo()
+    {
+        NavGraphNode node = SmallGraph().GetNode(3);
+        node.ExtraInfo = "x";
+
+        var copy = Assert.IsType<NavGraphNode>(node.Clone());
+        Assert.Equal((3, new Vector3(1, 1, 0), (object)"x"), (copy.Index, copy.Position, copy.ExtraInfo));
+    }
+
+    [Fact]
     public void DijkstraStopsAtTheNearestEnemyByPathCost()
     {
         var graph = SmallGraph();

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -58,6 +60,25 @@ public class SaveRunTests
         // Play goes on from the current node.
         Explore.Click(next[0]);
         Assert.Equal(next[0], Explore.System.CurNodeIndex);
+    }
+
+    [Fact]
+    public void ExploreMapSavedWhereTheDecimalSeparatorIsACommaKeepsItsEnemies()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Explore.Begin();
+            Func<IEnumerable<MapNode>, object> enemies = nodes => nodes.Where(n => n.EnemyCreateData != null).SelectMany(n => n.EnemyCreateData).Select(e => (e.Name, e.Star, e.PropertyFix, e.Position)).ToList();
+            Assert.Equal(enemies(Explore.Map.Nodes), enemies(Explore.Saves.Load<ExploreMapData>().nodes.Select(n => n.GetMapNode())));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

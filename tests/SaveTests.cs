@@ -41,4 +41,16 @@ public class SaveTests
         Assert.Equal((7, 1, 3), (edge.index, edge.from, edge.to));
         Assert.Null(saves.Load<ExploreMapData>());
     }
+
+    [Fact]
+    public void FightNodeWithNoRewardsIsReadBack()
+    {
+        var node = new MapNode(0, 0) { EventType = ExploreEventTypes.Fight, Rewards = new List<BattleItem>() };
+        node.EnemyCreateData = new List<EnemyCreateData> { new EnemyCreateData { Name = "Knight", Star = 1, PropertyFix = 1, Position = 3 } };
+
+        MapNode read = new ExploreMapNode(node).GetMapNode();
+
+        Assert.Equal(("Knight", 3), (Assert.Single(read.EnemyCreateData).Name, read.EnemyCreateData[0].Position));
+        Assert.Empty(read.Rewards);
+    }
 }

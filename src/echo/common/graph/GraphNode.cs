@@ -23,9 +23,8 @@ namespace echo.common.graph
 
         public object Clone()
         {
-            // Copies only Index, so cloning a NavGraphNode gives a plain GraphNode without
-            // Position or ExtraInfo.
-            return new GraphNode(Index);
+            // A shallow copy of the node's own type, so a NavGraphNode keeps Position and ExtraInfo.
+            return MemberwiseClone();
         }
     }
 
