@@ -96,12 +96,14 @@ public class Ads
 			if (Instance.bannerView != null)
 			{
 				Instance.bannerView.Destroy();
+				Instance.bannerView = null;
 			}
 			break;
 		case AdsType.interstitial:
 			if (Instance.interstitial != null)
 			{
 				Instance.interstitial.Destroy();
+				Instance.interstitial = null;
 			}
 			break;
 		}

@@ -9,9 +9,9 @@ public class CameraCtr : MonoBehaviour
     {
         if (Node != null)
         {
-            // Moves a fixed share of the gap each Update: FollowLerp 5 with fixedDeltaTime 0.02
-            // gives 10%, and any product above 1 snaps to the target.
-            this.transform.position = Vector3.Lerp(this.transform.position,Node.position, FollowLerp * Time.fixedDeltaTime);
+            // Moves FollowLerp * deltaTime of the gap each Update: FollowLerp 5 at 50 fps gives
+            // 10%, and any product above 1 snaps to the target.
+            this.transform.position = Vector3.Lerp(this.transform.position,Node.position, FollowLerp * Time.deltaTime);
         }
     }
 

@@ -13,9 +13,9 @@ public class DamageStatisticItem : MonoBehaviour {
     public List<GameObject> starList;
 
     /// <summary>
-    /// Starts at 6 so that the first SetIndex always reports a change.
+    /// Starts at -1 (no rank) so that the first SetIndex always reports a change.
     /// </summary>
-    private int m_curIndex = 6;
+    private int m_curIndex = -1;
 
     private float m_maxValue = 1f;
     private float m_curValue = 0f;
@@ -177,9 +177,8 @@ public class DamageStatisticUI : UIBase {
     void ResortList() {
         float maxValue = -1;
         m_usingItems.Sort((v1, v2) => {
-            // Sorts highest first. Mathf.Sign returns 1 for zero, so tied rows have no fixed
-            // order.
-            return (int)Mathf.Sign(v2.CurValue - v1.CurValue);
+            // Sorts highest first.
+            return v2.CurValue.CompareTo(v1.CurValue);
         });
 
         // After the sort the first item is already the maximum; this loop just rescans for it.

@@ -182,8 +182,10 @@ public class RoleDetailUI : UIBase
     private void ShowSkill(int index)
     {
         m_curIndex = index;
-        // Fades in only when hidden, so switching slots while visible does not restart the fade.
-        if (!skillCanvasGroup.gameObject.activeInHierarchy)
+        // Drops a pending fade-out; fades in only when hidden or fading, so switching slots while
+        // visible does not restart the fade.
+        skillCanvasGroup.DOKill();
+        if (!skillCanvasGroup.gameObject.activeInHierarchy || skillCanvasGroup.alpha < 1)
         {
             skillCanvasGroup.gameObject.SetActive(true);
             skillCanvasGroup.DOFade(1, 0.2f);

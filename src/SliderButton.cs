@@ -60,7 +60,7 @@ public class SliderButton : MonoBehaviour
             closeImg.color = new Color(1, 1, 1, 1);
             closeImg.DOFade(0, 0.1f).onComplete = () =>
             {
-                closeImg.gameObject.SetActive(true);
+                closeImg.gameObject.SetActive(false);
             };
         }
     }

@@ -91,7 +91,8 @@ public class UITests
         flight.StopAction += () => stops++;
 
         Game.Run("frames 1");
-        Assert.Equal(1f, follow.transform.position.x, 3);
+        // The gap 10 times FollowLerp 5 times one frame's 1/30 s.
+        Assert.Equal(10 * 5 / 30f, follow.transform.position.x, 3);
         Game.Run("frames 29");
         Assert.InRange(follow.transform.position.x, 9.5f, 10f);
         Assert.True((root.transform.position - new Vector3(6, 10.5f, 5.42f)).magnitude < 1e-4f);
