@@ -90,7 +90,6 @@ public class BaseGridHandler : MonoBehaviour ,IBeginDragHandler,IEventSystemHand
                     gridHandler.Grid.OnGridEnter(Grid);
                 }
 
-
                 m_isDragging = false;
                 m_lastGridHandler = null;
             }

@@ -187,7 +187,7 @@ public class MergeTests
         Game.Run("drag PlayerGrid_1 sellGroup", "frames 15");
         Assert.Equal(3, data.Gold);
 
-        // Two cards flying to the board at once: the first to land merges the second in flight.
+        // Two cards flying to the board at once: the one still in flight merges only once it lands.
         Game.Run("drag Grid" + Endless.Give(x) + " PlayerGrid_9", "frames 15");
         int first = Endless.Give(x), second = Endless.Give(x);
         Game.Run("drag Grid" + first + " PlayerGrid_5", "drag Grid" + second + " PlayerGrid_6", "frames 15");
