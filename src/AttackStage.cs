@@ -11,14 +11,14 @@ public class AttackStage : BattleStage
         // left they are sold.
         while (m_battleLogic.PlayerRoles.Count > m_battleLogic.BattleData.Level)
         {
-            BaseGrid grid1 = null;
-            BaseGrid grid2 = null;
+            BaseGrid playerGrid = null;
+            BaseGrid keepGrid = null;
             //迁移人格子 
             foreach (BaseGrid grid in BattleMono.GetSystem<GridSystem>().PlayerGrids)
             {
                 if (grid.Item != null)
                 {
-                    grid1 = grid;
+                    playerGrid = grid;
                     break;
                 }
             }
@@ -27,18 +27,18 @@ public class AttackStage : BattleStage
             {
                 if (grid.Item == null)
                 {
-                    grid2 = grid;
+                    keepGrid = grid;
                     break;
                 }
             }
-            if(grid2 != null)
+            if(keepGrid != null)
             {
-                grid2.OnGridEnter(grid1);
+                keepGrid.OnGridEnter(playerGrid);
             }
             else
             {
-                Role r = (Role)grid1.Item;
-                grid1.OnItemExit();
+                Role r = (Role)playerGrid.Item;
+                playerGrid.OnItemExit();
                 m_battleLogic.SellGrid(r);
             }
         }

@@ -11,7 +11,7 @@ public class BattleData
 {
     public string ChapterId { get; set; }
     public int Hp { get; set; }
-    public int Gold { get => ba; set => ba = value; }
+    public int Gold { get => gold; set => gold = value; }
     public int Exp { get; set; }
     public int Level { get; set; }
     public int Wave { get; set; }
@@ -43,7 +43,7 @@ public class BattleData
 
     public bool LastWin { get; set; }
 
-    private int ba;
+    private int gold;
     public float GoldRate = 0.1f;
     /// <summary>
     /// Fills the card pool with 4 copies of every level-1 role, keyed by rarity.
