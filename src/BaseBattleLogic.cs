@@ -417,21 +417,21 @@ public class BaseBattleLogic : Aspect, IUpdate, IStart, IDestroy
         }
     }
 
-    public virtual void BuyGrid(int count, Vector3 pos)
+    public virtual void BuyGrid(int index, Vector3 pos)
     {
-        var cfg = ConfigManager.GetConfigByID<RoleCfg>(BattleData.Shops[count]);
+        var cfg = ConfigManager.GetConfigByID<RoleCfg>(BattleData.Shops[index]);
         var price = cfg.Rare;
 
         if (CheckCoin(price))
         {
             // Price is charged only after the role is placed; a full keep area costs nothing.
-            if (BattleMono.GetSystem<GridSystem>().AddRoleToPlayerKeep(BattleData.Shops[count], pos))
+            if (BattleMono.GetSystem<GridSystem>().AddRoleToPlayerKeep(BattleData.Shops[index], pos))
             {
                 RemoveCoin(price);
-                BattleData.Shops[count] = null;
+                BattleData.Shops[index] = null;
 
             
-                Singleton<MsgManager>.Instance.SendMessage("RefreshShopItem", count);
+                Singleton<MsgManager>.Instance.SendMessage("RefreshShopItem", index);
 
                 Singleton<MsgManager>.Instance.SendMessage("RefreshShopPurchaseItem", cfg);
             }
@@ -450,19 +450,19 @@ public class BaseBattleLogic : Aspect, IUpdate, IStart, IDestroy
         }
     }
 
-    public virtual void BurGridAndUpgrade(int count)
+    public virtual void BurGridAndUpgrade(int index)
     {
-        var cfg = ConfigManager.GetConfigByID<RoleCfg>(BattleData.Shops[count]);
+        var cfg = ConfigManager.GetConfigByID<RoleCfg>(BattleData.Shops[index]);
         var price = cfg.Rare;
 
         if (CheckCoin(price))
         {
-            if (BattleMono.GetSystem<GridSystem>().CheckAndUpgradeRole(BattleData.Shops[count]))
+            if (BattleMono.GetSystem<GridSystem>().CheckAndUpgradeRole(BattleData.Shops[index]))
             {
                 RemoveCoin(price);
-                BattleData.Shops[count] = null;
+                BattleData.Shops[index] = null;
 
-                Singleton<MsgManager>.Instance.SendMessage("RefreshShopItem", count);
+                Singleton<MsgManager>.Instance.SendMessage("RefreshShopItem", index);
                 Singleton<MsgManager>.Instance.SendMessage("RefreshShopPurchaseItem", cfg);
             }
             else
