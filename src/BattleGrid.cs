@@ -28,7 +28,7 @@ public class BattleGrid : BaseGrid
             Singleton<MsgManager>.Instance.SendMessage(
                     "MoveRoleCardToGrid",
                     role.Card.transform,
-                    (BaseGrid)this,
+                    this,
                     (System.Action)InitRoleModel);
         }
         else
@@ -201,6 +201,6 @@ public class BattleGrid : BaseGrid
     public override void OnGridCheck()
     {
         Singleton<MsgManager>.Instance.SendMessage("BattleClearCheckGrid");
-        this.handler.GetNode(0).gameObject.SetActive(true);
+        this.handler.GetNode((int)GridNode.vfxCheckHint).gameObject.SetActive(true);
     }
 }
