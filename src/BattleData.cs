@@ -66,8 +66,8 @@ public class BattleData
         ResetData();
         ChapterId = id;
         Shops = new string[5];
-        PlayerRoles = new string[30];
-        KeepRoles = new string[8];
+        PlayerRoles = new string[GridSystem.NumPlayerGrid];
+        KeepRoles = new string[GridSystem.NumKeepGrid];
         Level = 1;
         Exp = 0;
         Hp = 30;
