@@ -23,16 +23,15 @@ public class BattleMono : MonoBehaviour
         Instance = this;
         // Group 0 holds the player grids and group 1 the enemy grids; each grid index is its
         // node's array index.
-        Transform[] nodes = GroupNodes[0].Nodes;
-        Transform[] nodes2;
-        for (int i = 0; i < nodes.Length; i++)
+        Transform[] playerNodes = GroupNodes[0].Nodes;
+        for (int i = 0; i < playerNodes.Length; i++)
         {
-            GetSystem<GridSystem>().BindGridHandler(GridType.player, nodes[i].GetComponent<BaseGridHandler>(), i);
+            GetSystem<GridSystem>().BindGridHandler(GridType.player, playerNodes[i].GetComponent<BaseGridHandler>(), i);
         }
-        nodes2 = GroupNodes[1].Nodes;
-        for (int j = 0; j < nodes2.Length; j++)
+        Transform[] enemyNodes = GroupNodes[1].Nodes;
+        for (int j = 0; j < enemyNodes.Length; j++)
         {
-            GetSystem<GridSystem>().BindGridHandler(GridType.enemy, nodes2[j].GetComponent<BaseGridHandler>(), j);
+            GetSystem<GridSystem>().BindGridHandler(GridType.enemy, enemyNodes[j].GetComponent<BaseGridHandler>(), j);
         }
     }
 

@@ -17,16 +17,16 @@ public class BattleRoar : ActionSkill
 
         List<Role> roles = new List<Role>();
 
-        int num = int.Parse(Values[0]);
+        int count = int.Parse(Values[0]);
 
-        if (friends.Count <= num)
+        if (friends.Count <= count)
         {
             roles = friends;
         }
         else
         {
             // Removing each pick keeps the chosen allies distinct.
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
                 Role role = friends[Random.Range(0, friends.Count)];
 

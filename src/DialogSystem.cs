@@ -80,9 +80,9 @@ public class DialogSystem : Aspect
     {
         ExploreBattleLogic battleLogic = Container.GetAspect<BaseBattleLogic>() as ExploreBattleLogic;
         // Unity's int Random.Range excludes arg2; e.g. arg1 1 and arg2 4 gives 1 to 3.
-        int num = UnityEngine.Random.Range(resCfg.arg1, resCfg.arg2);
-        battleLogic.SetBaseParameter((BaseParameters)resCfg.Type, num);
-        MsgManager.Instance.SendMessage(MessageName.ExploreDialogResult.ToString(), resCfg.Desc, resCfg.Type, num);
+        int value = UnityEngine.Random.Range(resCfg.arg1, resCfg.arg2);
+        battleLogic.SetBaseParameter((BaseParameters)resCfg.Type, value);
+        MsgManager.Instance.SendMessage(MessageName.ExploreDialogResult.ToString(), resCfg.Desc, resCfg.Type, value);
     }
 
     public void EffectGainRandomRole(DialogResultCfg resCfg)
