@@ -34,11 +34,10 @@ public class DamageStatisticItem : MonoBehaviour {
         valueTxt.text = m_curValue.ToString();
 
         // level must not exceed the count of starList, or the indexing here throws.
-        int star = (int)level;
         foreach (GameObject go in starList) {
             go.SetActive(false);
         }
-        for (int i = 0; i < star; i++) {
+        for (int i = 0; i < level; i++) {
             starList[i].SetActive(true);
         }
     }
