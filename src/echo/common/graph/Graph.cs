@@ -112,16 +112,16 @@ namespace echo.common.graph
         /// Runs one search from every node, so the entry at row i, column j is the cheapest cost
         /// from node i to node j.
         /// </summary>
-        public static float[,] GetCostTabel<N, E>(IGraph<N, E> m_graph) 
+        public static float[,] GetCostTabel<N, E>(IGraph<N, E> graph) 
             where N : NavGraphNode
             where E : GraphEdge
         {
             // Size is NodesCount squared; for example 4 nodes give 16 entries.
-            float[,] CostTabel = new float[m_graph.NodesCount, m_graph.NodesCount];
+            float[,] CostTabel = new float[graph.NodesCount, graph.NodesCount];
 
             //用Dijkstra算法对所有节点进行一次两两换乘的消费评估
-            Dijkstra<N, E> dijkstra = new Dijkstra<N, E>(m_graph);
-            foreach (N node in m_graph.Nodes)
+            Dijkstra<N, E> dijkstra = new Dijkstra<N, E>(graph);
+            foreach (N node in graph.Nodes)
             {
                 dijkstra.DijkstraSearch(node.Index, GraphNode.INVALID_NODE_INDEX);
                 for (int i = 0; i < dijkstra.CostToThisNode.Length; ++i)
