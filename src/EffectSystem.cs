@@ -48,16 +48,16 @@ public class EffectSystem : Aspect,IStart,IUpdate
         return handler;
     }
 
-    public EffectHandler NewEffect(string path,GameObject obj)
+    public EffectHandler NewEffect(string path,GameObject target)
     {
-        return NewEffect(path,obj.transform.position, obj.transform.rotation);
+        return NewEffect(path,target.transform.position, target.transform.rotation);
     }
 
     private EffectHandler CreateEffect(string effectName)
     {
         Container.GetAspect<PoolSystem>().CheckPool(effectName);
         // CheckPool runs first so that Dequeue has a pool for this name.
-        GameObject effect = (PoolManager.Dequeue(effectName) as Poolable).gameObject;
+        GameObject effect = PoolManager.Dequeue(effectName).gameObject;
         EffectHandler effectHandler = effect.GetComponent<EffectHandler>();
         if (effectHandler == null)
         {

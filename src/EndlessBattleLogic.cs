@@ -87,26 +87,26 @@ public class EndlessBattleLogic : BaseBattleLogic
 
     public override int GetNextTurnCoin()
     {
-        int num = GetInterestCoin();
-        num += GetFixedIncome();
+        int coin = GetInterestCoin();
+        coin += GetFixedIncome();
         // A win adds the win-streak gold plus one extra coin; a loss adds the lose-streak gold
         // instead.
         if (BattleData.LastWin)
         {
-            num += BattleData.WinCount.GetMaxValueInDic(BattleData.WinGolds);
-            num++;
+            coin += BattleData.WinCount.GetMaxValueInDic(BattleData.WinGolds);
+            coin++;
         }
         else
         {
-            num += BattleData.LoseCount.GetMaxValueInDic(BattleData.LoseGolds);
+            coin += BattleData.LoseCount.GetMaxValueInDic(BattleData.LoseGolds);
         }
         // Caps held gold at 100: with 95 gold and 12 income only 5 is granted; with more than 100
         // gold the grant is 0.
-        if (num + BattleData.Gold > 100)
+        if (coin + BattleData.Gold > 100)
         {
-            num = Mathf.Max(0, 100 - BattleData.Gold);
+            coin = Mathf.Max(0, 100 - BattleData.Gold);
         }
-        return num;
+        return coin;
     }
 
     public override int GetFixedIncome()
