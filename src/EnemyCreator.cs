@@ -39,7 +39,7 @@ public class BattleEnemyCreator
 
         m_availablePositions.Clear();
         // 30 slots for at most 20 enemies, so the pool never runs dry.
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < GridSystem.NumEnemyGrid; i++)
         {
             m_availablePositions.Add(i);
         }
@@ -88,10 +88,10 @@ public class BattleEnemyCreator
                 // Swap-remove runs in O(1) and does not keep list order; the freed position goes
                 // back to the pool.
                 int rIndex = Random.Range(0, m_preEnemyTeamData.Count);
-                var temp = m_preEnemyTeamData[rIndex];
+                var removed = m_preEnemyTeamData[rIndex];
                 m_preEnemyTeamData[rIndex] = m_preEnemyTeamData[m_preEnemyTeamData.Count - 1];
                 m_preEnemyTeamData.RemoveAt(m_preEnemyTeamData.Count - 1);
-                m_availablePositions.Add(temp.Position);
+                m_availablePositions.Add(removed.Position);
             }
             else
             {
@@ -100,16 +100,16 @@ public class BattleEnemyCreator
                 // wave; after a star-up it waits two more turns.
                 for (int i = 0; i < m_preEnemyTeamData.Count; i++)
                 {
-                    var temp = m_preEnemyTeamData[i];
-                    if (temp.Star < 3)
+                    var enemy = m_preEnemyTeamData[i];
+                    if (enemy.Star < 3)
                     {
-                        if (--temp.AddStarStep <= 0)
+                        if (--enemy.AddStarStep <= 0)
                         {
-                            temp.Star++;
-                            temp.AddStarStep = 2;
+                            enemy.Star++;
+                            enemy.AddStarStep = 2;
                         }
 
-                        m_upgradeList.Add(temp);
+                        m_upgradeList.Add(enemy);
                         break;
                     }
                 }
@@ -120,9 +120,9 @@ public class BattleEnemyCreator
             {
                 // Scale from the requested wave: wave 10 gives 0.95, and wave 35 or later gives
                 // 1.2.
-                float temp = (85 + wave) / 100.0f;
-                temp = Mathf.Min(temp, 1.2f);
-                m_preEnemyTeamData[i].PropertyFix = temp;
+                float propertyFix = (85 + wave) / 100.0f;
+                propertyFix = Mathf.Min(propertyFix, 1.2f);
+                m_preEnemyTeamData[i].PropertyFix = propertyFix;
 
                 // Each entry has a 50% chance to switch class within its own rarity.
                 if (Random.value < 0.5f)
