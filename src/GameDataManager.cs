@@ -35,13 +35,13 @@ public class GameDataManager : Manager<GameDataManager>
         }
         // Any version or build other than 113/1 deletes both explore saves, then stamps and saves
         // the current values.
-        if (gameData.version != 113 || gameData.build != 1)
+        if (gameData.version != BaseGameData.CUR_VERSION || gameData.build != BaseGameData.CUR_BUILD)
         {
             Debug.Log("版本不符!!删除旧存档!");
             Delete<ExploreData>();
             Delete<ExploreMapData>();
-            gameData.version = 113;
-            gameData.build = 1;
+            gameData.version = BaseGameData.CUR_VERSION;
+            gameData.build = BaseGameData.CUR_BUILD;
             SaveBaseData();
         }
     }
