@@ -26,7 +26,7 @@ public class KeepGrid : BaseGrid
             Singleton<MsgManager>.Instance.SendMessage(
                 "MoveRoleCardToGrid",
                 role.Card.transform,
-                (BaseGrid)this,
+                this,
                 (System.Action)(() => 
             {
                 role.Card.transform.SetParent(this.handler.transform);
@@ -156,7 +156,7 @@ public class KeepGrid : BaseGrid
         Singleton<MsgManager>.Instance.SendMessage("BattleClearCheckGrid");
         if (this.handler != null)
         {
-            this.handler.GetNode(0).gameObject.SetActive(true);
+            this.handler.GetNode((int)GridNode.vfxCheckHint).gameObject.SetActive(true);
         }
     }
 }
