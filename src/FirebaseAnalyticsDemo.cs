@@ -113,10 +113,10 @@ public class FirebaseAnalyticsDemo : MonoBehaviour
 		logText += s + "\n";
 		// Each pass drops the oldest line; logText always ends in a newline, so IndexOf always
 		// finds one.
-		while (logText.Length > 16382)
+		while (logText.Length > kMaxLogSize)
 		{
-			int num = logText.IndexOf("\n");
-			logText = logText.Substring(num + 1);
+			int index = logText.IndexOf("\n");
+			logText = logText.Substring(index + 1);
 		}
 		scrollViewVector.y = int.MaxValue;
 	}
@@ -179,24 +179,24 @@ public class FirebaseAnalyticsDemo : MonoBehaviour
 			GUILayout.Label("Current dependency status: " + dependencyStatus.ToString());
 			return;
 		}
-		Rect position;
-		Rect position2;
+		Rect controlArea;
+		Rect logArea;
 		// Portrait stacks the controls above the log; landscape puts them side by side, each
 		// taking half the screen.
 		if (Screen.width < Screen.height)
 		{
-			position = new Rect(0f, 0f, Screen.width, (float)Screen.height * 0.5f);
-			position2 = new Rect(0f, (float)Screen.height * 0.5f, Screen.width, (float)Screen.height * 0.5f);
+			controlArea = new Rect(0f, 0f, Screen.width, Screen.height * 0.5f);
+			logArea = new Rect(0f, Screen.height * 0.5f, Screen.width, Screen.height * 0.5f);
 		}
 		else
 		{
-			position = new Rect(0f, 0f, (float)Screen.width * 0.5f, Screen.height);
-			position2 = new Rect((float)Screen.width * 0.5f, 0f, (float)Screen.width * 0.5f, Screen.height);
+			controlArea = new Rect(0f, 0f, Screen.width * 0.5f, Screen.height);
+			logArea = new Rect(Screen.width * 0.5f, 0f, Screen.width * 0.5f, Screen.height);
 		}
-		GUILayout.BeginArea(position2);
+		GUILayout.BeginArea(logArea);
 		GUIDisplayLog();
 		GUILayout.EndArea();
-		GUILayout.BeginArea(position);
+		GUILayout.BeginArea(controlArea);
 		GUIDisplayControls();
 		GUILayout.EndArea();
 	}
