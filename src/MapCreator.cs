@@ -203,7 +203,7 @@ public class MapCreator
             if (pIndex == 0)
                 MathUtils.RandomSortArray(pArr);
 
-            int mergeDeep = pArr[pIndex];
+            int mergePath = pArr[pIndex];
             // Random.Range with ints excludes the upper bound, so crossDeep lies in [m_mergeDeep,
             // min(m_mergeDeep + step, maxDeep) - 1].
             int crossDeep = UnityEngine.Random.Range(m_mergeDeep, Mathf.Min(m_mergeDeep + m_mergeStep, maxDeep)); // 确定交叉随机深度
@@ -221,8 +221,8 @@ public class MapCreator
                 l = maxDeep - 1 - crossDeep;
             }
 
-            int neighborPath = GetNeighborPath(mergeDeep);
-            CrossNodes(mergeDeep, neighborPath, crossDeep, l);
+            int neighborPath = GetNeighborPath(mergePath);
+            CrossNodes(mergePath, neighborPath, crossDeep, l);
         }
     }
 
