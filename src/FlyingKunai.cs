@@ -10,16 +10,16 @@ public class FlyingKunai : ActionSkill
         // Targets the enemy with the highest current Health. Dead enemies are not skipped, but
         // Health 0 never beats 0.
         Role target = null;
-        float val = 0;
+        float maxHealth = 0;
 
         List<Role> roles = BattleMono.GetSystem<BaseBattleLogic>().GetTargetRoles(Role.Camp);
         foreach (Role role in roles)
         {
             float value = role.PropertyGroup.DynamicPropertys[PropertyType.Health];
 
-            if (value > val)
+            if (value > maxHealth)
             {
-                val = value;
+                maxHealth = value;
                 target = role;
             }
         }
