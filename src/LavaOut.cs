@@ -28,7 +28,7 @@ public class LavaOut : PassiveSkill
             // Buff lookup is by Class of the Values[2] config; any buff found is cast to LavaBuff,
             // so that class must map to LavaBuff.
             BaseBuff buff = target.SkillGroup.GetBuffByClass(cfg.Class);
-            int max;
+            int stackCount;
             if (buff != null)
             {
                 var lavaBuff = (LavaBuff)buff;
@@ -36,17 +36,17 @@ public class LavaOut : PassiveSkill
                 // A repeat hit adds a stack and restarts the buff timer instead of adding a second
                 // buff.
                 lavaBuff.ResetTime();
-                max = lavaBuff.sCount;
+                stackCount = lavaBuff.sCount;
             }
             else
             {
                 buff = BaseBuff.CreateBuff(Values[2]);
                 target.AddBuff(buff);
 
-                max = 1;
+                stackCount = 1;
             }
             // 技能伤害=该局该角色技能伤害参数+（角色攻击力*（1+当前攻击力百分比加成）*该局该角色技能伤害系数）
-            float dmg = float.Parse(Values[0]) * max;
+            float dmg = float.Parse(Values[0]) * stackCount;
             var sum = Role.GetProperty(PropertyType.Attack) * (1 + Role.GetProperty(PropertyType.AttackPerc)) * float.Parse(Values[1]);
 
             // Damage is Values[0] per stack, capped at the attack-scaled sum: with Values[0] 10, 4
