@@ -98,13 +98,12 @@ public class MoveState : ActionState
 
                 // The path is kept only if some node ahead holds an enemy; a path with no enemy on
                 // it triggers a re-plan.
-                var temp = m_currentEdge;
+                var edge = m_currentEdge;
 
-                bool flag = true;
-                while (temp != null)
+                bool needReplan = true;
+                while (edge != null)
                 {
-                    Role tempEnemy = m_mapSystem.GetNodeRole(temp.Value.Target);
-                    Role enemy = tempEnemy;
+                    Role enemy = m_mapSystem.GetNodeRole(edge.Value.Target);
 
                     if (enemy == null) //无role
                     {
@@ -116,11 +115,11 @@ public class MoveState : ActionState
                     }
                     else //有role，且不一致
                     {
-                        flag = false;
+                        needReplan = false;
                         break;
                     }
 
-                    temp = temp.Next;
+                    edge = edge.Next;
                 }
 
                 // For a Player whose edge lowers x, or a Monster whose edge raises x, re-plan when
@@ -131,14 +130,14 @@ public class MoveState : ActionState
                     {
                         if (m_currentEdge.Value.Target.x < m_currentEdge.Value.Source.x && !m_mapSystem.IsNodeTaken(m_currentEdge.Value.Source + Vector3.right))
                         {
-                            flag = true;
+                            needReplan = true;
                         }
                     }
                     else if(role.Camp == eCamp.Monster)
                     {
                         if (m_currentEdge.Value.Target.x > m_currentEdge.Value.Source.x && !m_mapSystem.IsNodeTaken(m_currentEdge.Value.Source + Vector3.left))
                         {
-                            flag = true;
+                            needReplan = true;
                         }
                     }
                 }
@@ -147,10 +146,10 @@ public class MoveState : ActionState
                 // instead.
                 if (m_mapSystem.IsNodeTaken(m_currentEdge.Value.Target))
                 {
-                    flag = true;
+                    needReplan = true;
                 }
 
-                if (flag)
+                if (needReplan)
                 {
                     m_isWaitPath = false;
                     m_hasPath = false;
