@@ -57,11 +57,11 @@ public class PoolManager : Manager<PoolManager> {
         PoolData data = pools[key];
         while (data.pool.Count > 0)
         {
-            Poolable obj = data.pool.Dequeue();
+            Poolable poolable = data.pool.Dequeue();
             // Destroyed Unity objects compare equal to null, so they are skipped here.
-            if (obj != null)
+            if (poolable != null)
             {
-                GameObject.Destroy(obj.gameObject);
+                GameObject.Destroy(poolable.gameObject);
             }
         }
 
@@ -105,18 +105,18 @@ public class PoolManager : Manager<PoolManager> {
             return CreateInstance(key, data.prefab);
         }
 
-        Poolable Poolable = data.pool.Dequeue();
+        Poolable poolable = data.pool.Dequeue();
         // The object stays inactive and under the pool parent; the caller must activate and
         // reparent it.
-        Poolable.isPooled = false;
-        return Poolable;
+        poolable.isPooled = false;
+        return poolable;
     }
 
     static private Poolable CreateInstance(string key, GameObject prefab)
     {
-        Poolable Poolable = UnityEngine.Object.Instantiate(prefab).AddComponent<Poolable>();
-        Poolable.key = key;
-        return Poolable;
+        Poolable poolable = UnityEngine.Object.Instantiate(prefab).AddComponent<Poolable>();
+        poolable.key = key;
+        return poolable;
     }
 
     static Dictionary<string, PoolData> pools = new Dictionary<string, PoolData>();
