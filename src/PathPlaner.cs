@@ -92,8 +92,7 @@ public class PathPlaner
             return false;
         }
 
-        Vector3 pos = targetPos;
-        int indexB = GetClosestNodeToPosition(pos);
+        int indexB = GetClosestNodeToPosition(targetPos);
         if (indexB < 0)
         {
             return false;
