@@ -138,29 +138,29 @@ public class Role : Unit
         Model.transform.position = pose;
         Model.transform.rotation = rotation;
         Model.transform.localScale = Vector3.one;
-        GameObject ms;
+        GameObject classModel;
         // Gladiator models are allocated fresh and later destroyed; every other class goes through
         // the pool, matching DestroyModel.
         if (Config.Class == "Gladiator")
         {
-            ms= ResourceManager.AllocObjectSync(Config.Model).gameObject;
+            classModel= ResourceManager.AllocObjectSync(Config.Model).gameObject;
         }
         else
         {
             BattleMono.GetSystem<PoolSystem>().CheckPool(Config.Model);
-            ms = PoolManager.Dequeue(Config.Model).gameObject;
+            classModel = PoolManager.Dequeue(Config.Model).gameObject;
         }
-        ms.SetActive(true);
-        ms.transform.SetParent(Model.transform);
-        ms.transform.localPosition = Vector3.zero;
-        ms.transform.localRotation = Quaternion.identity;
+        classModel.SetActive(true);
+        classModel.transform.SetParent(Model.transform);
+        classModel.transform.localPosition = Vector3.zero;
+        classModel.transform.localRotation = Quaternion.identity;
         //模型初始化
         Model.GetComponent<Unit_Prefab>();
         // The trigger on the pooled base is re-pointed each time, since a pooled base may last
         // have served another role.
         Model.GetComponentInChildren<RoleTrigger>().Role = this;
         //模型动画初始化
-        Animator = ms.GetComponent<Animator>();
+        Animator = classModel.GetComponent<Animator>();
         Animator.GetComponent<AnimCaller>().StrDelegate = delegate (string p)
         {
             if (AnimCall.ContainsKey(p))
@@ -282,11 +282,11 @@ public class Role : Unit
         }
         //伤害浮动在-4%到 +4%
         float dmg = GetProperty(PropertyType.Attack) * (1 + GetProperty(PropertyType.AttackPerc)) * (1 + Random.Range(-0.04f, 0.04f));
-        float num = Random.Range(0f, 100f);
+        float critRoll = Random.Range(0f, 100f);
         bool isCri = false;
         // Critical is a percent chance; 100 or more always crits. CriticalDamage is a bonus
         // fraction, so 0.5 means x1.5.
-        if (GetProperty(PropertyType.Critical) >= num)
+        if (GetProperty(PropertyType.Critical) >= critRoll)
         {
             isCri = true;
             dmg *= 1 + GetProperty(PropertyType.CriticalDamage);
