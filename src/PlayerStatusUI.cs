@@ -92,10 +92,10 @@ public class PlayerStatusUI : UIBase
             }
             // Progress is shown inside the current level: with thresholds 2 and 6 and 4 total exp
             // at level 1, the bar reads 2/4 = 0.5.
-            int curExp1 = curExp - preThresh;
+            int levelExp = curExp - preThresh;
             int needExp = BattleMono.GetSystem<BaseBattleLogic>().BattleData.ExpLevels[lv] - preThresh;
-            expSlider.value = curExp1 * 1.0f / needExp;
-            expTxt.text = curExp1 + "/" + needExp;
+            expSlider.value = levelExp * 1.0f / needExp;
+            expTxt.text = levelExp + "/" + needExp;
         }
         else
         {
