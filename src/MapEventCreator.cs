@@ -96,7 +96,7 @@ public class MapEventCreator
 
         #endregion
 
-        m_availablePositions = new int[30];
+        m_availablePositions = new int[GridSystem.NumEnemyGrid];
         for (int i = 0; i < m_availablePositions.Length; i++)
         {
             m_availablePositions[i] = i;

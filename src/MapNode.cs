@@ -50,7 +50,7 @@ public class MapNode : GraphNode
     /// Index -1 means not yet placed in a graph; the graph assigns the real index when the node is
     /// added.
     /// </summary>
-    public MapNode(float path, int deep):base(-1)
+    public MapNode(float path, int deep):base(GraphNode.INVALID_NODE_INDEX)
     {
         Path = path;
         Deep = deep;
