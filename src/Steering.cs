@@ -28,7 +28,7 @@ public class Steering
         Velocity = Velocity + accel;
         Velocity = Truncate(Velocity, maxSpeed);
 
-        Role.Model.transform.localPosition += (Velocity * (float)deltaTime);
+        Role.Model.transform.localPosition += (Velocity * deltaTime);
         // Skips turning for near-zero velocity, where normalized would give a meaningless facing.
         if (Velocity.sqrMagnitude > 0.0001f)
         {
