@@ -63,15 +63,15 @@ public class RoleDetailUI : UIBase
     /// A Role shows its current properties; anything else is read as a RoleCfg, so other types
     /// arrive as null.
     /// </summary>
-    public void Setup(object obj)
+    public void Setup(object roleOrCfg)
     {
-        if (obj is Role role)
+        if (roleOrCfg is Role role)
         {
             InitRoleDetail(role);
         }
         else
         {
-            InitConfigDetail(obj as RoleCfg);
+            InitConfigDetail(roleOrCfg as RoleCfg);
         }
     }
 

@@ -106,16 +106,16 @@ public class ShopItem : MonoBehaviour
         buyBtn.gameObject.SetActive(true);
         nodeBtn.interactable = true;
 
-        int i1 = 0;
+        int fateIndex = 0;
         foreach (var fateId in roleCfg.Fates)
         {
             var fateCfg = ConfigManager.GetConfigByID<FateCfg>(fateId);
             ShopFateItem fateItem;
             // Bond entries are pooled from the template; extra ones are made only when a unit has
             // more bonds than before.
-            if (i1 < m_fateList.Count)
+            if (fateIndex < m_fateList.Count)
             {
-                fateItem = m_fateList[i1];
+                fateItem = m_fateList[fateIndex];
             }
             else
             {
@@ -126,11 +126,11 @@ public class ShopItem : MonoBehaviour
             fateItem.gameObject.SetActive(true);
             fateItem.Setup(fateCfg);
             
-            i1++;
+            fateIndex++;
         }
 
         // Hides pooled entries left over from a unit with more bonds.
-        for (int i = i1; i < m_fateList.Count; i++)
+        for (int i = fateIndex; i < m_fateList.Count; i++)
         {
             m_fateList[i].gameObject.SetActive(false);
         }
