@@ -12,33 +12,30 @@ public class SfffffRoleTrigger : MonoBehaviour
     public TriggerType triggerType;
     public Role role;
 
-    public List<TestU> ttt;
+    public List<TestU> tests;
     /// <summary>
     /// Both colliders need this component; the args passed are {own type, other type}.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
         Debug.Log("触发器有效:"+this.name+"谁触发了我："+ other.name);
-        SfffffRoleTrigger rt = other.GetComponent<SfffffRoleTrigger>();
-        if (rt == null)
+        SfffffRoleTrigger otherTrigger = other.GetComponent<SfffffRoleTrigger>();
+        if (otherTrigger == null)
         {
             return;
         }
-        DelMessage?.Invoke(new object[] { this.triggerType, rt.triggerType });
+        DelMessage?.Invoke(new object[] { this.triggerType, otherTrigger.triggerType });
     }
 
     private void Start()
     {
-        TestU a = new TestU(1, this);
-        TestU b = new TestU(2, this);
-        TestU c = new TestU(3, this);
-        ttt = new List<TestU>() { a, b, c };
+        tests = new List<TestU>() { new TestU(1, this), new TestU(2, this), new TestU(3, this) };
     }
     private void Update()
     {
-        foreach(TestU a in ttt.ToArray())
+        foreach(TestU test in tests.ToArray())
         {
-            a.Update();
+            test.Update();
         }
     }
 }
@@ -58,8 +55,8 @@ public class TestU
         {
             if(Count == 1)
             {
-                // Removes itself from ttt; Update walks a copy of that list.
-                RoleTrigger.ttt.Remove(this);
+                // Removes itself from tests; Update walks a copy of that list.
+                RoleTrigger.tests.Remove(this);
                 Debug.Log("删除成功");
             }
         }
