@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Rewarded ads (job 13): the offer every fourth wave and at traders, the gold for watching,
+// Rewarded ads: the offer every fourth wave and at traders, the gold for watching,
 // banner and interstitial calls, through the stand-in ad service.
 public class AdsTests
 {

@@ -3,7 +3,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The analytics demo (job 14): its buttons log their events through the stand-in analytics.
+// The analytics demo: its buttons log their events through the stand-in analytics.
 public class AnalyticsTests
 {
     [Fact]

@@ -96,7 +96,7 @@ static class Explore
     }
 }
 
-// Job 11: explore mode on a generated Chapter1 map.
+// Explore mode on a generated Chapter1 map.
 public class ExploreTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using echo.common.graph;
 using UnityEngine;
 using Xunit;
 
-// Path-finding (job 15) on a small nav graph, and the explore map's directed graph.
+// Path-finding on a small nav graph, and the explore map's directed graph.
 public class GraphTests
 {
     // 0 (0,0) -6- 1 (1,0) -1- 2 (2,0);  0 -2- 3 (1,1) -2- 2;  0 -10- 2;  4 (5,5) has no edge.

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 1-3: the start, the lobby's locked buttons and the settings.
+// The start, the lobby's locked buttons and the settings.
 public class LobbyTests
 {
     static AudioManager Audio { get { return Singleton<AudioManager>.Instance; } }

@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 12: runs and base data kept as XML saves across starts.
+// Runs and base data kept as XML saves across starts.
 public class SaveRunTests
 {
     static string SaveFile(string type) => Path.Combine(Application.persistentDataPath, "saves", "phoenix." + type);

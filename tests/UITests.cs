@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 7 (UIManager, UIModelBG, ResourceManager) and job 16 (scene and UI behaviours).
+// UIManager, UIModelBG, ResourceManager, and the scene and UI behaviours.
 public class UITests
 {
     static AudioManager Audio { get { return Singleton<AudioManager>.Instance; } }
