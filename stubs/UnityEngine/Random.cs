@@ -59,7 +59,7 @@ namespace UnityEngine
         {
             if (max <= min)
                 return min;
-            return (int)(min + Next() % (long)((long)max - min));
+            return (int)(min + Next() % ((long)max - min));
         }
 
         static State Seeded(int seed)
