@@ -144,7 +144,7 @@ public class LifeBarInfo : BattleInfoBase {
             Remove();
             return;
         }
-        transform.localPosition = UIUtils.TransPointWorldToUI(m_parent, Role.Model.transform.position) + new Vector2(0, 80); ;
+        transform.localPosition = UIUtils.TransPointWorldToUI(m_parent, Role.Model.transform.position) + new Vector2(0, 80);
         // While the delay is running the follow bar stays still, which leaves a visible lag behind
         // hpSlider.
         if (m_waitTime > 0) {

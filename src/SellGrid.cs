@@ -14,7 +14,7 @@ public class SellGrid : BaseGrid
 
     public override void OnGridEnter(BaseGrid grid)
     {
-        var role = (Role)grid.Item; ;
+        var role = (Role)grid.Item;
         grid.OnItemExit();
 
         // With a handler, the sale happens when the card reaches the sell slot.
@@ -52,7 +52,7 @@ public class SellGrid : BaseGrid
         Singleton<MsgManager>.Instance.SendMessage("BattleClearCheckGrid");
         if (this.handler != null)
         {
-            this.handler.GetNode(0).gameObject.SetActive(true);
+            this.handler.GetNode((int)GridNode.vfxCheckHint).gameObject.SetActive(true);
         }
     }
 }
