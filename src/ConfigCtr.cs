@@ -9,12 +9,12 @@ public abstract class ConfigCtr
     protected void LoadCfg(XmlNodeList xmlNodeList)
     {
         // Each node is cast to XmlElement, so any other node type throws.
-        foreach (XmlElement xl1 in xmlNodeList)
+        foreach (XmlElement element in xmlNodeList)
         {
-            LoadFunc(xl1);
+            LoadFunc(element);
         }
     }
-    protected delegate void LoadDelegate(XmlElement xl1);
+    protected delegate void LoadDelegate(XmlElement element);
 
-    protected abstract void LoadFunc(XmlElement xl1);
+    protected abstract void LoadFunc(XmlElement element);
 }
