@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SfffffRoleTrigger : MonoBehaviour
+public class TestRoleTrigger : MonoBehaviour
 {
     public enum TriggerType
     {
@@ -19,7 +19,7 @@ public class SfffffRoleTrigger : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         Debug.Log("触发器有效:"+this.name+"谁触发了我："+ other.name);
-        SfffffRoleTrigger otherTrigger = other.GetComponent<SfffffRoleTrigger>();
+        TestRoleTrigger otherTrigger = other.GetComponent<TestRoleTrigger>();
         if (otherTrigger == null)
         {
             return;
@@ -43,8 +43,8 @@ public class SfffffRoleTrigger : MonoBehaviour
 public class TestU
 {
     public int Count;
-    public SfffffRoleTrigger RoleTrigger;
-    public TestU(int count, SfffffRoleTrigger roleTrigger)
+    public TestRoleTrigger RoleTrigger;
+    public TestU(int count, TestRoleTrigger roleTrigger)
     {
         Count = count;
         RoleTrigger = roleTrigger;
