@@ -146,7 +146,7 @@ public class ExploreTests
                 Explore.Fight();
                 if (node != end)
                 {
-                    Assert.Equal(before[2] - Explore.Stars(node), Explore.Logic.BattleData.Hp);
+                    Assert.Equal(before[(int)BaseParameters.HP] - Explore.Stars(node), Explore.Logic.BattleData.Hp);
                 }
             }
             else if (node.EventType == ExploreEventTypes.Dialog)
@@ -160,7 +160,7 @@ public class ExploreTests
                 DialogResultCfg result = Assert.Single(results, r => r.Desc == (string)shown[0]);
                 Assert.Equal(TextManager.GetText(result.Desc), UIManager.GetUI<DialogUI>().resTxt.text);
                 int type = (int)result.Type;
-                Assert.Equal(type > 0 && type < 11 ? Explore.Applied(before, type, (int)shown[2]) : before, Explore.Stats());
+                Assert.Equal(type > 0 && type < (int)DialogResTypes.GainRandomRole ? Explore.Applied(before, type, (int)shown[2]) : before, Explore.Stats());
                 Assert.Equal(roles + (result.Type == DialogResTypes.GainRandomRole ? 1 : 0), Explore.RoleCount());
                 Game.Run("call DialogUI.OnClickFinish", "frames 5");
                 Assert.Null(UIManager.GetUI<DialogUI>());
@@ -176,10 +176,10 @@ public class ExploreTests
                 {
                     BattleItemCfg item = ConfigManager.GetConfigByID<BattleItemCfg>(node.TraderItems[slot]);
                     int[] stats = Explore.Stats();
-                    bool paid = stats[1] >= prices[slot];
+                    bool paid = stats[(int)BaseParameters.Coin] >= prices[slot];
                     Game.Run("click TraderItem" + slot + "/buyBtn", "frames 5");
                     int[] expected = paid ? Explore.Applied(stats, (int)item.Type, item.Count) : stats;
-                    expected[1] -= paid ? prices[slot] : 0;
+                    expected[(int)BaseParameters.Coin] -= paid ? prices[slot] : 0;
                     Assert.Equal(expected, Explore.Stats());
                     Assert.Equal(paid, slots[slot].soldOutTxt.gameObject.activeSelf);
                 }
